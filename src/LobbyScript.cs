@@ -288,7 +288,7 @@ public class LobbyScript : MonoBehaviour
 
                 if (PhotonNetwork.countOfRooms <= 0)
                 {
-                    roomAvailableTxt.SetActive(false);
+                    roomAvailableTxt.SetActive(true);
                 }
 
                 // After every rebuild the selection goes back to the random-room entry.
@@ -481,7 +481,7 @@ public class LobbyScript : MonoBehaviour
 
                 if (PhotonNetwork.countOfRooms <= 0)
                 {
-                    roomAvailableTxt.SetActive(false);
+                    roomAvailableTxt.SetActive(true);
                 }
 
                 roomSelected = 0;
@@ -607,7 +607,7 @@ public class LobbyScript : MonoBehaviour
 
             if (PhotonNetwork.countOfRooms <= 0)
             {
-                roomAvailableTxt.SetActive(false);
+                roomAvailableTxt.SetActive(true);
             }
 
             roomSelected = 0;

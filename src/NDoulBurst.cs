@@ -19,10 +19,10 @@ public class NDoulBurst : Player_Projectile
 		transform.Rotate(Vector3.up, Time.deltaTime);
 	}
 	
-	public override void Activate(float inHeight, float inAngle, float inRelativeHVel, float inHSpeed, float inVSpeed, ColorID inColor)
+	public override void Activate(float inHeight, float inAngle, float inHSpeed, float inVSpeed, ColorID inColor)
 	{
         // All speeds are zero, so the burst stays where it was spawned.
-        base.Activate(inHeight, inAngle, 0, 0, 0, inColor);
+        base.Activate(inHeight, inAngle, 0, 0, inColor);
 		SetMaterial(inColor);
 	}
 

@@ -137,6 +137,9 @@ public class ProjectileFactory
                     //check if factory returned a null - just here for debug
                     if (theProjectile == null)
                     { Debug.Log("Factory gave us a null object! " + i); }
+
+                    //push node onto proper list
+                    m_PlayerProjectiles[0].pushfront(theProjectile.GetComponent<Projectile>().myNode);
                 }
             }
 
@@ -151,7 +154,7 @@ public class ProjectileFactory
                     if(i != PlayerID.ZOLWANI)
                     {
                         //spawn projectile and push onto projectile list
-                        theProjectile = SpawnPlayerProjectile(i, false, 0, 0, 0, 0, 0, ColorID.RED, true, false);
+                        theProjectile = SpawnPlayerProjectile(i, false, 0, 0, 0, 0, 0, ColorID.BLUE, true, false);
                     }
                     else
                     {

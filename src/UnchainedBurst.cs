@@ -23,7 +23,7 @@ public class UnchainedBurst : Player_Projectile
 	{
 	}
 
-	public override void Activate(float inHeight, float inAngle, float inRelativeHVel, float inHSpeed, float inVSpeed, ColorID inColor)
+	public override void Activate(float inHeight, float inAngle, float inHSpeed, float inVSpeed, ColorID inColor)
 	{
 		if (inColor == ColorID.RED)
 		{
@@ -37,7 +37,7 @@ public class UnchainedBurst : Player_Projectile
 			b.startColor = blue;
 		}
 		// All speeds are zero, so the burst stays in place.
-		base.Activate(inHeight, inAngle, 0, 0, 0, inColor);
+		base.Activate(inHeight, inAngle, 0, 0, inColor);
 		a.Play();
 		b.Play();
 	}

@@ -14,10 +14,10 @@ public class XernokBurst : Player_Projectile
 		lifespan = 0.75f;
 	}
 	
-	public override void Activate(float inHeight, float inAngle, float inRelativeHVel, float inHSpeed, float inVSpeed, ColorID inColor)
+	public override void Activate(float inHeight, float inAngle, float inHSpeed, float inVSpeed, ColorID inColor)
 	{
 		// All speeds are zero, so the burst holds still until it fires.
-		base.Activate(inHeight, inAngle, 0, 0, 0, inColor);
+		base.Activate(inHeight, inAngle, 0, 0, inColor);
         SetColor(inColor);
 		SetMaterial(inColor);
 	}

@@ -404,7 +404,7 @@ public class _Player : MonoBehaviour
 
         // Online, the view setup, colour and material go out as buffered RPCs, so clients that
         // join later get them too.
-        if (networkMode == Network.Server)
+        if (networkMode == Network.Online)
         {
             m_photonView.RPC("RPCSetPhotonView", PhotonTargets.OthersBuffered, new object[] { });
 
@@ -422,7 +422,7 @@ public class _Player : MonoBehaviour
         {
             control = new Control(InControl);
             hFast = new HorizontalFast(OfflineHorizonalFast);
-            hSlow = new HorizontalSlow(OnlineHorizontalSlow);
+            hSlow = new HorizontalSlow(OfflineHorizontalSlow);
             isShoot = true;
             angle = ang;
             transform.position = Math.anglePosition(angle, 5);

@@ -86,8 +86,8 @@ public class doorBehavior : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        m_doorCloseSound = GameObject.Find("door_open").GetComponent<AudioSource>();
-        m_doorOpenSound = GameObject.Find("door_close").GetComponent<AudioSource>();
+        m_doorCloseSound = GameObject.Find("door_close").GetComponent<AudioSource>();
+        m_doorOpenSound = GameObject.Find("door_open").GetComponent<AudioSource>();
     }
 
     void Update ()

@@ -184,6 +184,21 @@ public class head : _Enemy
 
     public void SetPattern(HeadShotPatterns p)
     {
+        if (p == HeadShotPatterns.RANDOM)
+        {
+            // Integer Random.Range excludes the upper bound, so this picks enum value 0, 1 or
+            // 2. The roll is made here once, so the other clients get the rolled pattern.
+            p = (HeadShotPatterns)Random.Range(0, 3);
+        }
+        OnlineSetPattern(p);
+
+        // Tells the other clients which pattern was set, keyed by this object's id. They apply it
+        // with OnlineSetPattern, which sends nothing back.
+        EnemyNetworkController.instance.GetPhotonView().RPC("SyncHeadPattern", PhotonTargets.Others, GetObjectId(), (int)p);
+    }
+
+    public void OnlineSetPattern(HeadShotPatterns p)
+    {
         switch (p)
         {
             case HeadShotPatterns.X:
@@ -195,16 +210,8 @@ public class head : _Enemy
             case HeadShotPatterns.SPIRAL:
                 myUpdate = HeadSpiralUpdate;
                 break;
-            case HeadShotPatterns.RANDOM:
-                // Integer Random.Range excludes the upper bound, so this picks enum value 0, 1 or
-                // 2. The recursive call assigns myUpdate.
-                SetPattern((HeadShotPatterns)Random.Range(0, 3));
-                break;
         }
         prevUpdate = myUpdate;
-
-        // Tells the other clients which pattern value was passed in, keyed by this object's id.
-        EnemyNetworkController.instance.GetPhotonView().RPC("SyncHeadPattern", PhotonTargets.Others, GetObjectId(), (int)p);
     }
         
     /// <summary>

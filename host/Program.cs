@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+// The start: `dotnet run --project host [--scene NAME] [commandfile]`.
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        string scene = "TitleScreen";
+        string file = null;
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--scene" && i + 1 < args.Length)
+            {
+                scene = args[++i];
+            }
+            else
+            {
+                file = args[i];
+            }
+        }
+
+        Engine.SceneBuilder = Scenes.Build;
+        Engine.LoadScene(scene);
+
+        TextReader input = file != null ? new StreamReader(file) : Console.In;
+        string line;
+        while (!Commands.Done && (line = input.ReadLine()) != null)
+        {
+            Commands.Run(line);
+        }
+        return 0;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum InputDevice
+{
+    KEYBOARD = 0,
+    CONTROLLER
+}

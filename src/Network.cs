@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum Network
+{
+    Offline,
+    Online,
+    Server
+}

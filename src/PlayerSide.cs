@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum PlayerSide
+{
+    P1,
+    P2
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum VasePatterns
+{
+    SAW,
+    SQUARE,
+    TRIANGLE
+}

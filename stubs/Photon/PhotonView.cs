@@ -1,0 +1,126 @@
+// Stand-in for Photon PUN: PhotonView, the component that RPCs are sent through.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using UnityEngine;
+
+/// <summary>
+/// Views get ids in the order they are created, counting from 1 anew in each scene, so the views
+/// the host builds for a scene have the same ids on both clients (as do clones made in the same
+/// order on both). ownerId 0 is a scene view, owned by the master client; otherwise it is the actor
+/// number (PhotonPlayer.ID) of the player whose view it is.
+/// </summary>
+public class PhotonView : UnityEngine.MonoBehaviour
+{
+	static string s_scene;
+	static int s_nextId;
+	static readonly Dictionary<int, PhotonView> s_views = new Dictionary<int, PhotonView>();
+
+	[NonSerialized]
+	public int viewID;
+	public int ownerId;
+
+	public PhotonView()
+	{
+		if (s_scene != Engine.SceneName)
+		{
+			s_scene = Engine.SceneName;
+			s_nextId = 0;
+			s_views.Clear();
+		}
+		viewID = ++s_nextId;
+		s_views[viewID] = this;
+	}
+
+	/// <summary>
+	/// Offline, or outside an online room, every view is this client's.
+	/// </summary>
+	public bool isMine
+	{
+		get
+		{
+			if (!PhotonNetwork.inOnlineRoom)
+			{
+				return true;
+			}
+			return ownerId == 0 ? PhotonNetwork.isMasterClient : ownerId == PhotonNetwork.player.ID;
+		}
+	}
+
+	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
+	{
+		PhotonNetwork.RPC(this, methodName, target, parameters ?? new object[0]);
+	}
+
+	internal static PhotonView Find(int id)
+	{
+		PhotonView view;
+		if (s_scene == Engine.SceneName && s_views.TryGetValue(id, out view) && view != null)
+		{
+			return view;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Calls the [PunRPC] method of that name whose parameters take these arguments, on every script
+	/// of this object that has one. An exception in it is thrown on as the script's own.
+	/// </summary>
+	internal void Execute(string methodName, object[] args)
+	{
+		bool found = false;
+		foreach (UnityEngine.MonoBehaviour script in GetComponents<UnityEngine.MonoBehaviour>())
+		{
+			MethodInfo method = FindMethod(script.GetType(), methodName, args);
+			if (method == null)
+			{
+				continue;
+			}
+			found = true;
+			try
+			{
+				method.Invoke(script, args);
+			}
+			catch (TargetInvocationException e)
+			{
+				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+			}
+		}
+		if (!found)
+		{
+			Debug.LogError("PhotonView " + viewID + " on " + gameObject.name + " has no [PunRPC] method " + methodName + " taking " + args.Length + " such arguments");
+		}
+	}
+
+	static MethodInfo FindMethod(Type type, string name, object[] args)
+	{
+		for (Type t = type; t != null && t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType)
+		{
+			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (m.Name == name && m.IsDefined(typeof(PunRPC), true) && Takes(m.GetParameters(), args))
+				{
+					return m;
+				}
+			}
+		}
+		return null;
+	}
+
+	static bool Takes(ParameterInfo[] ps, object[] args)
+	{
+		if (ps.Length != args.Length)
+		{
+			return false;
+		}
+		for (int i = 0; i < ps.Length; i++)
+		{
+			if (args[i] == null ? ps[i].ParameterType.IsValueType : !ps[i].ParameterType.IsInstanceOfType(args[i]))
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+}

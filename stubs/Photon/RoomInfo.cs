@@ -1,0 +1,9 @@
+// Stand-in for Photon PUN: a room as listed in the lobby.
+public class RoomInfo
+{
+	public string name;
+	public int playerCount;
+	public int maxPlayers;
+	public bool open = true;
+	public bool visible = true;
+}
