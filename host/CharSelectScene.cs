@@ -52,10 +52,8 @@ public static class CharSelectScene
         s.cave = Map("cave", mapSelect.transform);
         s.oasis = Map("oasis", mapSelect.transform);
         s.waiting = Scenes.Make("waiting", canvas, false);
-        s.p1Info = Scenes.Make("p1Info", canvas);
-        s.p1Info.AddComponent<InfoSelector>();
-        s.p2Info = Scenes.Make("p2Info", canvas);
-        s.p2Info.AddComponent<InfoSelector>();
+        s.p1Info = Info("p1Info", canvas, PlayerSelect.Ndoul);
+        s.p2Info = Info("p2Info", canvas, PlayerSelect.Kseth);
         s.s_move = GameObject.Find("menu_move").GetComponent<AudioSource>();
         s.s_select = GameObject.Find("menu_select").GetComponent<AudioSource>();
         s.s_deselect = GameObject.Find("menu_deselect").GetComponent<AudioSource>();
@@ -94,6 +92,19 @@ public static class CharSelectScene
         t.Right = right;
     }
 
+    // An info panel (InfoSelector) with one child panel per fighter; the first pick's is shown.
+    static GameObject Info(string name, Transform parent, PlayerSelect first)
+    {
+        GameObject go = Scenes.Make(name, parent);
+        InfoSelector info = go.AddComponent<InfoSelector>();
+        info.kseth = Scenes.Make(name + "_kseth", go.transform, first == PlayerSelect.Kseth);
+        info.ndoul = Scenes.Make(name + "_ndoul", go.transform, first == PlayerSelect.Ndoul);
+        info.unchain = Scenes.Make(name + "_unchain", go.transform, first == PlayerSelect.Chain);
+        info.xernok = Scenes.Make(name + "_xernok", go.transform, first == PlayerSelect.Mech);
+        info.zolwani = Scenes.Make(name + "_zolwani", go.transform, first == PlayerSelect.Croc);
+        return go;
+    }
+
     static GameObject Map(string name, Transform parent)
     {
         GameObject go = Scenes.Make(name, parent);
@@ -112,11 +123,12 @@ public static class CharSelectScene
         v.myColor = color;
         v.model = Scenes.Make("model", go.transform);
         Transform model = v.model.transform;
-        v.kseth = Fighter("kseth", model, first);
-        v.ndoul = Fighter("ndoul", model, first);
-        v.zolwani = Fighter("zolwani", model, first);
-        v.unchained = Fighter("unchained", model, first);
-        v.xernok = Fighter("xernok", model, first);
+        string side = color == ColorID.RED ? "_red" : "_blue";
+        v.kseth = Fighter("kseth", side, model, first);
+        v.ndoul = Fighter("ndoul", side, model, first);
+        v.zolwani = Fighter("zolwani", side, model, first);
+        v.unchained = Fighter("unchained", side, model, first);
+        v.xernok = Fighter("xernok", side, model, first);
         v.smokeEffect = Scenes.Make<ParticleSystem>("smoke", go.transform);
 
         v.ksethMesh_body = Mesh("body", v.kseth);
@@ -133,9 +145,9 @@ public static class CharSelectScene
         return go;
     }
 
-    static Animation Fighter(string name, Transform parent, string first)
+    static Animation Fighter(string name, string side, Transform parent, string first)
     {
-        Animation a = Scenes.Make<Animation>(name, parent, name == first);
+        Animation a = Scenes.Make<Animation>(name + side, parent, name == first);
         a.AddClip(new AnimationClip(), "Burst");
         return a;
     }
@@ -143,13 +155,5 @@ public static class CharSelectScene
     static SkinnedMeshRenderer Mesh(string name, Animation fighter)
     {
         return Scenes.Make<SkinnedMeshRenderer>(name, fighter.transform);
-    }
-}
-
-public static partial class Scenes
-{
-    static partial void BuildCharSelect(string name, ref bool built)
-    {
-        built = name == "vsCharSelect" ? CharSelectScene.BuildVs() : CharSelectScene.BuildNetVs();
     }
 }

@@ -79,6 +79,10 @@ public static class LevelScene
         Placeholders.Fill(lighting.gameObject);
         Placeholders.Fill(hud);
         Placeholders.Fill(levelUp);
+
+        // Started straight here (`--scene Level`), no menu has made the match's GameplayController
+        // yet: it is made now, with its default picks, and sets the match up.
+        GameplayController controller = GameplayController.instance;
         return true;
     }
 

@@ -49,11 +49,3 @@ public static class LobbyScene
         return go;
     }
 }
-
-public static partial class Scenes
-{
-    static partial void BuildLobby(ref bool built)
-    {
-        built = LobbyScene.Build();
-    }
-}

@@ -28,7 +28,14 @@ public static class Program
         string line;
         while (!Commands.Done && (line = input.ReadLine()) != null)
         {
-            Commands.Run(line);
+            try
+            {
+                Commands.Run(line);
+            }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+            {
+                Engine.Output("[error] bad command: " + line);
+            }
         }
         return 0;
     }

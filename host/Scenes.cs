@@ -2,39 +2,27 @@ using UnityEngine;
 
 // The Unity player's scene files: for each scene name, the objects, components and inspector wiring
 // that src reads. Engine.SceneBuilder calls Build; false means an unknown (empty) scene.
-// A scene whose scripts are not in the build yet has its file left out of host.csproj; its partial
-// hook then drops out and the name gives an empty scene.
-public static partial class Scenes
+public static class Scenes
 {
     public static bool Build(string name)
     {
-        bool built = false;
         switch (name)
         {
             case "TitleScreen":
                 return TitleScreenScene.Build();
             case "NetVsCharSelect":
+                return CharSelectScene.BuildNetVs();
             case "vsCharSelect":
-                BuildCharSelect(name, ref built);
-                break;
+                return CharSelectScene.BuildVs();
             case "WinScreen":
-                BuildWinScreen(ref built);
-                break;
+                return WinScreenScene.Build();
             case "NetVsLobby":
-                BuildLobby(ref built);
-                break;
+                return LobbyScene.Build();
             case "Level":
-#if HAS_LEVEL_SCENE
-                built = LevelScene.Build();
-#endif
-                break;
+                return LevelScene.Build();
         }
-        return built;
+        return false;
     }
-
-    static partial void BuildCharSelect(string name, ref bool built);
-    static partial void BuildWinScreen(ref bool built);
-    static partial void BuildLobby(ref bool built);
 
     // A new object under parent (null: the scene root), active or not.
     public static GameObject Make(string name, Transform parent = null, bool active = true)

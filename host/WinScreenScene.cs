@@ -67,11 +67,3 @@ public static class WinScreenScene
         return go.AddComponent<RoomButton>();
     }
 }
-
-public static partial class Scenes
-{
-    static partial void BuildWinScreen(ref bool built)
-    {
-        built = WinScreenScene.Build();
-    }
-}

@@ -52,6 +52,7 @@ namespace UnityEngine
 				if (!go.m_destroyed && go.transform.m_parent == null && !go.m_keep) DestroyNow(go);
 			Purge();
 			SceneName = name;
+			GUI.s_boxes.Clear();
 			bool known = false;
 			s_building = true;
 			try
@@ -70,6 +71,7 @@ namespace UnityEngine
 			MonoBehaviour[] woken = s_deferred.ToArray();
 			s_deferred.Clear();
 			foreach (MonoBehaviour mb in woken) Wake(mb);
+			Broadcast("OnLevelWasLoaded", 0);
 		}
 
 		public static void Step()

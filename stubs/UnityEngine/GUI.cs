@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: immediate-mode GUI (nothing drawn, no mouse: buttons never clicked), Screen, Cursor.
+// Stand-in for Unity's engine: immediate-mode GUI (boxes print their text, no mouse: buttons never clicked), Screen, Cursor.
 namespace UnityEngine
 {
 	public class GUIStyle
@@ -11,7 +11,17 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static Color backgroundColor = new Color(1f, 1f, 1f, 1f);
-		public static void Box(Rect position, string text) { }
+		internal static System.Collections.Generic.Dictionary<string, string> s_boxes = new System.Collections.Generic.Dictionary<string, string>();
+
+		// Prints `[gui] TEXT` when the box drawn at that place shows a new text.
+		public static void Box(Rect position, string text)
+		{
+			string place = position.x + "," + position.y;
+			string shown;
+			if (s_boxes.TryGetValue(place, out shown) && shown == text) return;
+			s_boxes[place] = text;
+			Engine.Print("[gui] " + text.Replace("\n", " "));
+		}
 	}
 
 	public static class GUILayout
