@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
-using System.Threading;
 using UnityEngine;
 
 // The command language of design.md ("Host commands"), one command a line.
@@ -122,19 +120,12 @@ public static class Commands
         }
         try
         {
-            // It waits on another process, so frames keep wall-clock pace here.
-            Stopwatch clock = Stopwatch.StartNew();
             int frames = (int)System.Math.Round(seconds * 60);
             for (int i = 0; i < frames && !Engine.QuitRequested; i++)
             {
                 if (kind == "scene" ? Engine.SceneName == what : seen)
                 {
                     return;
-                }
-                double ahead = i / 60.0 - clock.Elapsed.TotalSeconds;
-                if (ahead > 0 && !Engine.RealTime)
-                {
-                    Thread.Sleep(TimeSpan.FromSeconds(ahead));
                 }
                 Engine.Step();
             }

@@ -104,7 +104,8 @@ public static class LevelPrefabs
 
     // ---- fighters ----
 
-    // A fighter: tagged "Player", a trigger box and a Rigidbody, a PhotonView; "body" holds the
+    // A fighter: tagged "Player", a trigger box and a Rigidbody, a PhotonView watching its
+    // Transform (the owner's moves reach the other client); "body" holds the
     // Animation and the meshes; "LevelUpRed"/"LevelUpBlue" particles; the
     // invulnerability effect (off).
     static GameObject Fighter<T>(string name) where T : _Player
@@ -112,7 +113,7 @@ public static class LevelPrefabs
         GameObject root = Root(name);
         root.tag = "Player";
         Box(root, 1f, 1.5f, 1f);
-        root.AddComponent<PhotonView>();
+        root.AddComponent<PhotonView>().observed = root.transform;
 
         GameObject body = Child("body", root);
         Animation animate = body.AddComponent<Animation>();
@@ -344,7 +345,7 @@ public static class LevelPrefabs
     static GameObject Spawner()
     {
         GameObject root = Root("EnemySpawner");
-        LevelScene.Script(root, "EnemySpawner");
+        root.AddComponent<EnemySpawner>();
         return Done(root);
     }
 

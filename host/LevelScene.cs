@@ -12,38 +12,30 @@ public static class LevelScene
 {
     public static bool Build()
     {
-        Transform root = null;
-
         // Managers found by FindObjectOfType.
-        MaterialManager materials = Scenes.Make<MaterialManager>("MaterialManager", root);
+        MaterialManager materials = Scenes.Make<MaterialManager>("MaterialManager");
         FillMaterials(materials);
 
         SoundManager sound = BuildSoundManager();
 
-        GameObject particleController = Scenes.Make("ParticleNetworkController", root);
-        particleController.AddComponent<PhotonView>();
-        particleController.AddComponent<ParticleNetworkController>();
-
-        // The controllers the match set-up and the factories use (one object each, with a PhotonView
-        // where they send RPCs). The tug and the level display start off: the match set-up turns
-        // them on.
-        GameObject projectileController = Controller("ProjectileNetworkController", true);
-        GameObject enemyController = Controller("EnemyNetworkController", true);
-        GameObject coinController = Controller("CoinNetworkController", true);
-        GameObject tug = Controller("TugController", true);
-        if (tug != null)
-        {
-            Set(Script(tug, "TugController"), "m_photonView", tug.GetComponent<PhotonView>());
-            tug.SetActive(false);
-        }
+        // The controllers the match set-up and the factories use, one object each with the
+        // PhotonView their RPCs go through. The tug and the level display start off: the match
+        // set-up turns them on.
+        Controller<ParticleNetworkController>();
+        Controller<ProjectileNetworkController>();
+        Controller<EnemyNetworkController>();
+        Controller<CoinNetworkController>();
+        TugController tug = Controller<TugController>();
+        tug.m_photonView = tug.GetComponent<PhotonView>();
+        tug.gameObject.SetActive(false);
         GameObject levelUp = BuildLevelUpController();
         levelUp.SetActive(false);
 
         // The camera and the lights.
-        GameObject camera = Scenes.Make("Main Camera", root);
+        GameObject camera = Scenes.Make("Main Camera");
         camera.AddComponent<Camera>();
         camera.transform.position = new Vector3(0, 5, -35);
-        SceneLighting lighting = Scenes.Make<SceneLighting>("SceneLighting", root);
+        SceneLighting lighting = Scenes.Make<SceneLighting>("SceneLighting");
         lighting.shadowLights = new Light[] { Scenes.Make<Light>("Directional Light", lighting.transform) };
 
         // The three maps: off until the match set-up turns the chosen one on.
@@ -52,7 +44,7 @@ public static class LevelScene
         GameObject oasis = BuildMap("Oasis");
 
         // The HUD: the wave banner and the doors.
-        GameObject hud = Scenes.Make("HUD", root);
+        GameObject hud = Scenes.Make("HUD");
         hud.AddComponent<Canvas>();
         GameObject waveWarning = BuildWaveWarnings(hud.transform);
         // "DoorCanvas": shut over the arena (the character select closed them); the match set-up
@@ -60,12 +52,12 @@ public static class LevelScene
         Doors.Build(true);
 
         // PrefabManager and every prefab it names.
-        PrefabManager pm = Scenes.Make<PrefabManager>("PrefabManager", root);
+        PrefabManager pm = Scenes.Make<PrefabManager>("PrefabManager");
         pm.Palace = palace;
         pm.Cave = cave;
         pm.Oasis = oasis;
         pm.MainCamera = camera;
-        pm.TugController = tug;
+        pm.TugController = tug.gameObject;
         pm.LevelController = levelUp;
         pm.WaveWarningText = waveWarning;
         pm.spawnDataFile = Data("spawnData.txt");
@@ -86,48 +78,12 @@ public static class LevelScene
         return true;
     }
 
-    // A controller object with its script (written in src by its own part) and, where it sends
-    // RPCs, a PhotonView beside it.
-    static GameObject Controller(string typeName, bool photonView)
+    // A controller object with its script and the PhotonView its RPCs go through.
+    static T Controller<T>() where T : Component
     {
-        Type t = typeof(PrefabManager).Assembly.GetType(typeName);
-        if (t == null || !typeof(Component).IsAssignableFrom(t))
-        {
-            return null;
-        }
-        GameObject go = Scenes.Make(typeName);
-        if (photonView)
-        {
-            go.AddComponent<PhotonView>();
-        }
-        Script(go, typeName);
-        return go;
-    }
-
-    // Adds the src script of that name (the game's assembly), or finds it when already there.
-    public static Component Script(GameObject go, string typeName)
-    {
-        Type t = typeof(PrefabManager).Assembly.GetType(typeName);
-        if (t == null || !typeof(Component).IsAssignableFrom(t))
-        {
-            return null;
-        }
-        Component c = go.GetComponent(t);
-        return c != null ? c : go.AddComponent(t);
-    }
-
-    // Sets an inspector field of a script by name, when the script has it.
-    public static void Set(Component c, string field, object value)
-    {
-        if (c == null)
-        {
-            return;
-        }
-        FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        if (f != null)
-        {
-            f.SetValue(c, value);
-        }
+        GameObject go = Scenes.Make(typeof(T).Name);
+        go.AddComponent<PhotonView>();
+        return go.AddComponent<T>();
     }
 
     // The data files the spawner reads, from assets/ beside the program.
@@ -209,22 +165,14 @@ public static class LevelScene
         return pool;
     }
 
-    // The level display: one Text per colour under a HUD object, given to the controller's fields
-    // of that type (red first).
+    // The level display: one Text per colour.
     static GameObject BuildLevelUpController()
     {
         GameObject go = Scenes.Make("LevelUpController");
         go.AddComponent<Canvas>();
-        Component c = Script(go, "LevelUpController");
-        if (c != null)
-        {
-            Text red = Scenes.Make<Text>("redLevel", go.transform);
-            Text blue = Scenes.Make<Text>("blueLevel", go.transform);
-            Set(c, "m_redLevel", red);
-            Set(c, "m_blueLevel", blue);
-            Set(c, "redLevel", red);
-            Set(c, "blueLevel", blue);
-        }
+        LevelUpController c = go.AddComponent<LevelUpController>();
+        c.redLevel = Scenes.Make<Text>("redLevel", go.transform);
+        c.blueLevel = Scenes.Make<Text>("blueLevel", go.transform);
         return go;
     }
 

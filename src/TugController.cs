@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The tug of war between the two sides. Every enemy on the field pulls by its weight, RED
-/// enemies towards RED (+) and BLUE enemies towards BLUE (-), and each fighter's death swings the
-/// balance towards the other side. The side the balance favours when the match ends wins.
+/// enemies towards RED (+) and BLUE enemies towards BLUE (-): the balance moves by the sum of the
+/// weights each second, and each fighter's death swings it towards the other side. The side the
+/// balance favours when the match ends wins.
 /// </summary>
 public class TugController : MonoBehaviour
 {
@@ -23,21 +24,28 @@ public class TugController : MonoBehaviour
     /// <summary>
     /// How far one fighter's death moves the balance.
     /// </summary>
-    private const int m_deathSwing = 10;
+    private const int m_deathSwing = 100;
 
     /// <summary>
     /// How far the balance can lean as a percentage; a balance beyond it counts as 100%.
     /// </summary>
-    private const float m_maxLean = 100f;
+    private const float m_maxLean = 1000f;
 
     public PhotonView m_photonView;
 
-    private int m_balance;
+    private int m_weight;
+    private float m_balance;
 
     void Awake()
     {
         m_photonView = GetComponent<PhotonView>();
+        m_weight = 0;
         m_balance = 0;
+    }
+
+    void Update()
+    {
+        m_balance += m_weight * Time.deltaTime;
     }
 
     public PhotonView GetPhotonView()
@@ -56,8 +64,8 @@ public class TugController : MonoBehaviour
     [PunRPC]
     public void AddEnemyWeight(int inWeight)
     {
-        m_balance += inWeight;
-        Debug.Log("Tug balance: " + m_balance);
+        m_weight += inWeight;
+        Debug.Log("Tug weight: " + m_weight);
     }
 
     /// <summary>
@@ -86,11 +94,6 @@ public class TugController : MonoBehaviour
         GameplayController.instance.MatchOver();
     }
 
-    public int GetBalance()
-    {
-        return m_balance;
-    }
-
     /// <summary>
     /// A balanced tug goes to RED.
     /// </summary>
@@ -104,7 +107,7 @@ public class TugController : MonoBehaviour
     }
 
     /// <summary>
-    /// How far the balance leans towards the winner, from 0 (even) to 100.
+    /// How far the balance leans towards the winner, in whole percent from 0 (even) to 100.
     /// </summary>
     public float WinPercent()
     {
@@ -113,6 +116,6 @@ public class TugController : MonoBehaviour
         {
             lean = m_maxLean;
         }
-        return lean / m_maxLean * 100f;
+        return Mathf.Round(lean / m_maxLean * 100f);
     }
 }

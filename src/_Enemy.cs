@@ -254,7 +254,7 @@ public class _Enemy : MonoBehaviour {
 				PreDestroy();
 				Destroy();
 			}else{
-				SwitchPlanes();
+				switchPlanes(myNode, type);
 			}
 			return true;
 		}else{
@@ -538,7 +538,7 @@ public class _Enemy : MonoBehaviour {
 		if(isMine() || networkMode == Network.Offline) {
 			CoinFactory.instance.SpawnXCoins(type, expValue, transform.position.y, Math.normalizeAngle(angle));
 		}
-		SwitchPlanes();
+		switchPlanes(myNode, type);
 	}
 	/****************************************/
 

@@ -33,6 +33,21 @@ public class WinScreenTests : Game
         Assert.True(Has(lines, "[text] winPercent: "));
     }
 
+    // The end rule: the side the tug's balance favours wins, by how far it leans; a balanced tug goes to RED.
+    [Theory]
+    [InlineData(2, 0, ColorID.RED, "20%")]
+    [InlineData(0, 1, ColorID.BLUE, "10%")]
+    [InlineData(1, 1, ColorID.RED, "<1%")]
+    public void WinnerAndPercentFollowTheTug(int blueDeaths, int redDeaths, ColorID winner, string shown)
+    {
+        ToLevel();
+        for (int i = 0; i < blueDeaths; i++) TugController.instance.RPCPlayerDeathSwing((int)ColorID.BLUE);
+        for (int i = 0; i < redDeaths; i++) TugController.instance.RPCPlayerDeathSwing((int)ColorID.RED);
+        GameplayController.instance.EndMatch();
+        Assert.True(Has(Do("wait 2"), "[text] winPercent: " + shown));
+        Assert.Equal(winner, GameplayController.instance.GetWinner());
+    }
+
     [Fact]
     public void VotesLoadCharSelectAndTitle()
     {

@@ -1,6 +1,7 @@
 // Stand-in for Photon PUN: PhotonNetwork, the static face of the network. Offline mode plays on
 // this machine alone; online it talks to the relay (stubs/PhotonServer) at the address in the
 // environment variable PHOTON_SERVER (default 127.0.0.1:5055), pumped at the start of each frame.
+// While connecting or connected the frame loop keeps wall-clock pace (Engine.RealTime).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -160,6 +161,7 @@ public static class PhotonNetwork
 		m_peer.Connect(address[0], address.Length > 1 ? int.Parse(address[1]) : 5055);
 		m_state = ConnectionState.Connecting;
 		m_detailed = PeerState.Connecting;
+		Engine.RealTime = true;
 		Engine.PreFrame -= Update;
 		Engine.PreFrame += Update;
 		return true;
@@ -207,7 +209,6 @@ public static class PhotonNetwork
 			m_room = new Room();
 			m_room.name = roomName;
 			m_room.maxPlayers = roomOptions.maxPlayers;
-			m_room.visible = roomOptions.isVisible;
 			m_room.playerCount = 1;
 			m_room.masterId = 1;
 			m_room.players.Add(m_player);
@@ -355,6 +356,7 @@ public static class PhotonNetwork
 			Handle(line.Split('\t'));
 		}
 		RunHeld();
+		SendObserved();
 		if (m_state == ConnectionState.Connected && s_clock.ElapsedMilliseconds - m_pingSent >= 1000)
 		{
 			m_pingSent = s_clock.ElapsedMilliseconds;
@@ -369,7 +371,6 @@ public static class PhotonNetwork
 			case "@connected":
 				m_state = ConnectionState.Connected;
 				m_detailed = PeerState.ConnectedToMaster;
-				Engine.RealTime = true;
 				Engine.Broadcast("OnConnectedToPhoton");
 				break;
 			case "@failed":
@@ -445,6 +446,12 @@ public static class PhotonNetwork
 					m_held.Add(held);
 				}
 				break;
+			case "SYNC":
+				if (m_room != null)
+				{
+					Moved(f);
+				}
+				break;
 			case "SCENE":
 				if (m_room != null)
 				{
@@ -456,6 +463,55 @@ public static class PhotonNetwork
 				}
 				break;
 		}
+	}
+
+	/// <summary>
+	/// SYNC viewId scene x y z qx qy qz qw: the observed Transforms of this client's views that moved.
+	/// </summary>
+	static void SendObserved()
+	{
+		if (!inOnlineRoom)
+		{
+			return;
+		}
+		foreach (PhotonView view in PhotonView.Views)
+		{
+			Transform t = view.observed as Transform;
+			if (view == null || t == null || !view.isMine || t.position.Equals(view.m_sentPosition) && t.rotation.Equals(view.m_sentRotation))
+			{
+				continue;
+			}
+			view.m_sentPosition = t.position;
+			view.m_sentRotation = t.rotation;
+			Vector3 p = t.position;
+			Quaternion q = t.rotation;
+			m_peer.Send("SYNC", view.viewID.ToString(), Engine.SceneName, PhotonPeer.Number(p.x), PhotonPeer.Number(p.y), PhotonPeer.Number(p.z),
+				PhotonPeer.Number(q.x), PhotonPeer.Number(q.y), PhotonPeer.Number(q.z), PhotonPeer.Number(q.w));
+		}
+	}
+
+	/// <summary>
+	/// SYNC sender viewId scene x y z qx qy qz qw: a view of another client moved (ignored outside that scene).
+	/// </summary>
+	static void Moved(string[] f)
+	{
+		if (f[3] != Engine.SceneName)
+		{
+			return;
+		}
+		PhotonView view = PhotonView.Find(int.Parse(f[2]));
+		Transform t = view != null ? view.observed as Transform : null;
+		if (t == null || view.isMine)
+		{
+			return;
+		}
+		float[] v = new float[7];
+		for (int i = 0; i < 7; i++)
+		{
+			v[i] = (float)PhotonPeer.Decode("f" + f[4 + i]);
+		}
+		t.position = new Vector3(v[0], v[1], v[2]);
+		t.rotation = new Quaternion(v[3], v[4], v[5], v[6]);
 	}
 
 	/// <summary>

@@ -112,15 +112,20 @@ namespace ExitGames.Client.Photon
 			{
 				case null: return "n";
 				case int i: return "i" + i.ToString(CultureInfo.InvariantCulture);
-				case float f: return "f" + f.ToString("R", CultureInfo.InvariantCulture);
+				case float f: return "f" + Number(f);
 				case bool b: return b ? "b1" : "b0";
 				case string s: return "s" + Escape(s);
 				case int[] ia: return "I" + string.Join(",", Array.ConvertAll(ia, x => x.ToString(CultureInfo.InvariantCulture)));
-				case float[] fa: return "F" + string.Join(",", Array.ConvertAll(fa, x => x.ToString("R", CultureInfo.InvariantCulture)));
+				case float[] fa: return "F" + string.Join(",", Array.ConvertAll(fa, Number));
 				case bool[] ba: return "B" + string.Join(",", Array.ConvertAll(ba, x => x ? "1" : "0"));
 				case string[] sa: return "S" + string.Join(",", Array.ConvertAll(sa, Escape));
 			}
 			throw new ArgumentException("an RPC argument can't be a " + arg.GetType().Name);
+		}
+
+		public static string Number(float value)
+		{
+			return value.ToString("R", CultureInfo.InvariantCulture);
 		}
 
 		public static object Decode(string field)

@@ -9,7 +9,9 @@ using UnityEngine;
 /// Views get ids in the order they are created, counting from 1 anew in each scene, so the views
 /// the host builds for a scene have the same ids on both clients (as do clones made in the same
 /// order on both). ownerId 0 is a scene view, owned by the master client; otherwise it is the actor
-/// number (PhotonPlayer.ID) of the player whose view it is.
+/// number (PhotonPlayer.ID) of the player whose view it is. A view whose observed component is its
+/// Transform (set in the inspector) sends that Transform's position and rotation to the others
+/// whenever they change on the client it is mine on.
 /// </summary>
 public class PhotonView : UnityEngine.MonoBehaviour
 {
@@ -20,6 +22,12 @@ public class PhotonView : UnityEngine.MonoBehaviour
 	[NonSerialized]
 	public int viewID;
 	public int ownerId;
+	public Component observed;
+
+	[NonSerialized]
+	internal Vector3 m_sentPosition;
+	[NonSerialized]
+	internal Quaternion m_sentRotation;
 
 	public PhotonView()
 	{
@@ -51,6 +59,11 @@ public class PhotonView : UnityEngine.MonoBehaviour
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
 	{
 		PhotonNetwork.RPC(this, methodName, target, parameters ?? new object[0]);
+	}
+
+	internal static IEnumerable<PhotonView> Views
+	{
+		get { return s_scene == Engine.SceneName ? new List<PhotonView>(s_views.Values) : new List<PhotonView>(); }
 	}
 
 	internal static PhotonView Find(int id)

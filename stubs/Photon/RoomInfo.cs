@@ -4,6 +4,4 @@ public class RoomInfo
 	public string name;
 	public int playerCount;
 	public int maxPlayers;
-	public bool open = true;
-	public bool visible = true;
 }

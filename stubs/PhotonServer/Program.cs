@@ -12,6 +12,7 @@
 //                                           later joiners, M = the master client
 //   REMOVERPCS viewId                       drops the kept RPCs of that view
 //   SCENE name                              the master loaded that scene (automaticallySyncScene)
+//   SYNC viewId scene x y z qx qy qz qw     a view's observed Transform moved; to the others
 // Relay to client:
 //   PONG t
 //   ROOMS (room playerCount maxPlayers)...  the visible rooms
@@ -19,6 +20,7 @@
 //   FAILED create|join|random room
 //   ENTER actor name / LEFT actor newMasterActor
 //   RPC senderActor viewId scene method args...
+//   SYNC senderActor viewId scene x y z qx qy qz qw
 //   SCENE name
 // Args are passed on as they came. A player leaving, or whose connection closes, is dropped from
 // the room with the RPCs they had kept; the room goes when its last player leaves.
@@ -214,6 +216,19 @@ public static class Program
 					kept.sender = c.actor;
 					kept.line = forward;
 					c.room.buffer.Add(kept);
+				}
+				break;
+			case "SYNC":
+				if (c.room != null)
+				{
+					string moved = "SYNC\t" + c.actor + line.Substring(4);
+					foreach (Client other in c.room.players)
+					{
+						if (other != c)
+						{
+							other.Send(moved);
+						}
+					}
 				}
 				break;
 			case "REMOVERPCS":

@@ -9,7 +9,7 @@ namespace UnityEngine
 		public static float Abs(float f) { return System.Math.Abs(f); }
 		public static int Abs(int value) { return System.Math.Abs(value); }
 
-		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static float Round(float f) { return (float)System.Math.Round(f); }
 
 		public static float Sin(float f) { return (float)System.Math.Sin(f); }
 		public static float Cos(float f) { return (float)System.Math.Cos(f); }
