@@ -215,6 +215,19 @@ public class GameplayController : MonoBehaviour
     }
 
     /// <summary>
+    /// The other player left during the match: leave the room and go back to the title screen, as
+    /// character select and the results do.
+    /// </summary>
+    void OnPhotonPlayerDisconnected()
+    {
+        if (Application.loadedLevelName == m_levelScene)
+        {
+            PhotonNetwork.LeaveRoom();
+            Application.LoadLevel("TitleScreen");
+        }
+    }
+
+    /// <summary>
     /// loadfactories and the rest of the match set-up. The projectile and particle reserves are
     /// built only after both fighters have run Start (TheUnchained sets its id there), and the
     /// same way on both clients so the network ids match.
@@ -377,13 +390,16 @@ public class GameplayController : MonoBehaviour
     /// </summary>
     public void EndMatch()
     {
+        int winner = (int)TugController.instance.GetWinner();
+        float percent = TugController.instance.WinPercent();
         if (m_networkMode == Network.Offline)
         {
-            MatchOver();
+            MatchOver(winner, percent);
         }
         else
         {
-            TugController.instance.GetPhotonView().RPC("RPCEndMatch", PhotonTargets.All);
+            // The sender's result goes to both, so the two clients show the same winner.
+            TugController.instance.GetPhotonView().RPC("RPCEndMatch", PhotonTargets.All, winner, percent);
         }
     }
 
@@ -391,7 +407,7 @@ public class GameplayController : MonoBehaviour
     /// Keeps the tug's result for the results scene, stops both fighters, clears the bursts and
     /// buffered messages, closes the doors and then loads the results.
     /// </summary>
-    public void MatchOver()
+    public void MatchOver(int inWinner, float inPercent)
     {
         if (m_matchOver)
         {
@@ -399,8 +415,8 @@ public class GameplayController : MonoBehaviour
         }
         m_matchOver = true;
 
-        m_winner = TugController.instance.GetWinner();
-        m_winPercent = TugController.instance.WinPercent();
+        m_winner = (ColorID)inWinner;
+        m_winPercent = inPercent;
 
         m_p1.DisableChar();
         m_p2.DisableChar();

@@ -89,9 +89,9 @@ public class TugController : MonoBehaviour
     /// Sent by the player who ends the match so that both clients end it.
     /// </summary>
     [PunRPC]
-    public void RPCEndMatch()
+    public void RPCEndMatch(int inWinner, float inPercent)
     {
-        GameplayController.instance.MatchOver();
+        GameplayController.instance.MatchOver(inWinner, inPercent);
     }
 
     /// <summary>

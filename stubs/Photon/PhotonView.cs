@@ -6,7 +6,7 @@ using System.Runtime.ExceptionServices;
 using UnityEngine;
 
 /// <summary>
-/// Views get ids in the order they are created, counting from 1 anew in each scene, so the views
+/// Views get ids in the order they are created, counting from 1 anew in each scene load, so the views
 /// the host builds for a scene have the same ids on both clients (as do clones made in the same
 /// order on both). ownerId 0 is a scene view, owned by the master client; otherwise it is the actor
 /// number (PhotonPlayer.ID) of the player whose view it is. A view whose observed component is its
@@ -31,7 +31,8 @@ public class PhotonView : UnityEngine.MonoBehaviour
 
 	public PhotonView()
 	{
-		if (s_scene != Engine.SceneName)
+		// A scene loaded anew destroys the views of the one before, even when it has the same name.
+		if (s_scene != Engine.SceneName || !AnyAlive())
 		{
 			s_scene = Engine.SceneName;
 			s_nextId = 0;
@@ -54,6 +55,18 @@ public class PhotonView : UnityEngine.MonoBehaviour
 			}
 			return ownerId == 0 ? PhotonNetwork.isMasterClient : ownerId == PhotonNetwork.player.ID;
 		}
+	}
+
+	static bool AnyAlive()
+	{
+		foreach (PhotonView view in s_views.Values)
+		{
+			if (view != null)
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
