@@ -8,11 +8,11 @@ public static class LevelEnemies
 {
     public static void Build(PrefabManager pm)
     {
-        pm.hLamp = Lamp<horizontalLamp>("hLamp");
-        pm.sinLamp = Lamp<sinLamp>("sinLamp");
-        pm.seekerLamp = Lamp<seekerLamp>("seekerLamp");
-        pm.goler = Goler<goler>("goler");
-        pm.cloudGoler = Goler<cloudGoler>("cloudGoler");
+        pm.hLamp = OneMesh<horizontalLamp>("hLamp");
+        pm.sinLamp = OneMesh<sinLamp>("sinLamp");
+        pm.seekerLamp = OneMesh<seekerLamp>("seekerLamp");
+        pm.goler = OneMesh<goler>("goler");
+        pm.cloudGoler = OneMesh<cloudGoler>("cloudGoler");
         pm.gobbler = Gobbler();
         pm.head = Head();
         pm.swordDjinn = SwordDjinn();
@@ -43,15 +43,8 @@ public static class LevelEnemies
         return e;
     }
 
-    static GameObject Lamp<T>(string name) where T : _Enemy
-    {
-        GameObject model;
-        T e = Enemy<T>(name, out model);
-        e.myMeshRender = LevelPrefabs.Skin("mesh", model);
-        return LevelPrefabs.Done(e.gameObject);
-    }
-
-    static GameObject Goler<T>(string name) where T : _Enemy
+    // Lamps and golers: one skinned mesh on the model.
+    static GameObject OneMesh<T>(string name) where T : _Enemy
     {
         GameObject model;
         T e = Enemy<T>(name, out model);

@@ -15,8 +15,8 @@ public static class LevelPrefabs
         pm.Zolwani = Fighter<Zolwani>("Zolwani");
 
         // Their shots.
-        pm.KSethProj = KSethProj();
-        pm.NDoulProj = NDoulProj();
+        pm.KSethProj = GlowShot<KSethProj>("KSethProj");
+        pm.NDoulProj = GlowShot<NDoulProj>("NDoulProj");
         pm.UnchainedProj = UnchainedProj();
         pm.XernokProj = XernokProj();
         pm.XernokProjExplode = XernokProjExplode();
@@ -185,20 +185,12 @@ public static class LevelPrefabs
         return root;
     }
 
-    static GameObject KSethProj()
+    // K'Seth's and N'Doul's shots: a glow mesh beside the root's, and trails.
+    static GameObject GlowShot<T>(string name) where T : Projectile
     {
-        KSethProj p;
-        GameObject root = Shot("KSethProj", out p);
-        p.meshRender_2 = Child("glow", root).AddComponent<MeshRenderer>();
-        p.m_particleTrails = Trails(root);
-        return Done(root);
-    }
-
-    static GameObject NDoulProj()
-    {
-        NDoulProj p;
-        GameObject root = Shot("NDoulProj", out p);
-        p.meshRender_2 = Child("glow", root).AddComponent<MeshRenderer>();
+        T p;
+        GameObject root = Shot(name, out p);
+        typeof(T).GetField("meshRender_2").SetValue(p, Child("glow", root).AddComponent<MeshRenderer>());
         p.m_particleTrails = Trails(root);
         return Done(root);
     }

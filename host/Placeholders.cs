@@ -11,8 +11,7 @@ public static class Placeholders
 {
     static readonly HashSet<string> artTypes = new HashSet<string>
     {
-        "Material", "Texture", "Texture2D", "RenderTexture", "Sprite", "AudioClip", "Font", "Mesh",
-        "Shader", "AnimationClip", "RuntimeAnimatorController", "PhysicMaterial", "Cubemap"
+        "Material", "Texture", "Texture2D", "Sprite", "AudioClip", "Font", "Mesh", "Shader", "AnimationClip"
     };
 
     public static void Fill(GameObject root)

@@ -22,6 +22,12 @@ public static class Program
         }
 
         Engine.SceneBuilder = Scenes.Build;
+        // Started straight in the fight: first what Versus on the title does, offline mode and its room.
+        if (scene == "Level")
+        {
+            PhotonNetwork.offlineMode = true;
+            PhotonNetwork.CreateRoom("offline_versus");
+        }
         Engine.LoadScene(scene);
 
         TextReader input = file != null ? new StreamReader(file) : Console.In;

@@ -54,7 +54,6 @@ public class GameplayController : MonoBehaviour
     private ColorID m_winner = ColorID.RED;
     private float m_winPercent = 0f;
 
-    private bool m_matchSetUp;
     private bool m_matchOver;
 
     #region settings
@@ -169,43 +168,23 @@ public class GameplayController : MonoBehaviour
 
     #region results
     /// <summary>
-    /// During a match the side the tug favours now; after it, the side it favoured at the end.
+    /// The side the tug favoured at the end of the last match.
     /// </summary>
     public ColorID GetWinner()
     {
-        if (TugController.instance != null)
-        {
-            return TugController.instance.GetWinner();
-        }
         return m_winner;
     }
 
     /// <summary>
-    /// How far the tug leans towards the winner, 0 to 100; after a match, how far it leaned at the
-    /// end.
+    /// How far the tug leaned towards the winner at the end of the last match, 0 to 100.
     /// </summary>
     public float WinPercent()
     {
-        if (TugController.instance != null)
-        {
-            return TugController.instance.WinPercent();
-        }
         return m_winPercent;
     }
     #endregion
 
     #region match
-    /// <summary>
-    /// A game started straight in the Level scene gets its match set up too.
-    /// </summary>
-    void Start()
-    {
-        if (Application.loadedLevelName == m_levelScene && !m_matchSetUp)
-        {
-            StartCoroutine(SetUpMatch());
-        }
-    }
-
     void OnLevelWasLoaded(int level)
     {
         if (Application.loadedLevelName == m_levelScene)
@@ -234,7 +213,6 @@ public class GameplayController : MonoBehaviour
     /// </summary>
     IEnumerator SetUpMatch()
     {
-        m_matchSetUp = true;
         m_matchOver = false;
 
         PrefabManager.instance.SetUpPrefabs();

@@ -143,6 +143,8 @@ public class _Player : MonoBehaviour
 
     void NotInControl()
     {
+        // The other client moves this fighter; its angle follows the synced position.
+        angle = Math.clampAngle(Mathf.Atan2(transform.position.z, transform.position.x) * Mathf.Rad2Deg);
     }
 
     void EmptyControllerUpdate(_Player p)

@@ -21,16 +21,16 @@ public class EnemyTests : Game, IDisposable
         Dispose();
     }
 
-    // The Level offline as the character select leaves it: player 1 RED at 0°, player 2 BLUE at
-    // 60°, both at height 5. The data files given replace assets/ ones; by default the first wave
+    // The Level started by the host's `--scene Level`, as the character select leaves it: player 1
+    // RED at 0°, player 2 BLUE at 60°, both at height 5. The data files given replace assets/ ones; by default the first wave
     // is 999 s away.
     void Fight(PlayerSelect p1 = PlayerSelect.Ndoul, PlayerSelect p2 = PlayerSelect.Kseth, string waveSet = "999 0",
         string spawns = null, string waves = null)
     {
-        PhotonNetwork.offlineMode = true;
         GameplayController.instance.SetP1Type(p1);
         GameplayController.instance.SetP2Type(p2);
-        Start("Level");
+        string noCommands = System.IO.Path.GetTempFileName();
+        Program.Main(new[] { "--scene", "Level", noCommands });
         PrefabManager pm = PrefabManager.instance;
         if (waveSet != null) pm.waveSetDataFile = new TextAsset(waveSet);
         if (spawns != null) pm.spawnDataFile = new TextAsset(spawns);
@@ -73,7 +73,6 @@ public class EnemyTests : Game, IDisposable
     public void WavesBringTheirDataWithBannerPortalAndSound()
     {
         Fight(waveSet: null);
-        WaveWarnings banner = Object.FindObjectOfType<WaveWarnings>();
         int waves = PrefabManager.instance.waveSetDataFile.text.Split('\n').Count(l => Fields(l).Length > 0);
         int seen = 0, count = 0;
         Func<int> spawned = () =>
@@ -82,7 +81,7 @@ public class EnemyTests : Game, IDisposable
             return count;
         };
         Assert.True(Until(() => spawned() == 1, 4));
-        Assert.Equal("BeginningWave", banner.text.sprite.name);
+        Assert.Contains("[image] WaveWarningText: BeginningWave", Lines);
 
         string[] spawns = PrefabManager.instance.spawnDataFile.text.Split('\n');
         string[] wave = Fields(PrefabManager.instance.waveDataFile.text.Split('\n')[int.Parse(Fields(PrefabManager.instance.waveSetDataFile.text)[1])]);
@@ -99,7 +98,7 @@ public class EnemyTests : Game, IDisposable
         }
 
         Assert.True(Until(() => spawned() == waves, 400));
-        Assert.Equal("LastWave", banner.text.sprite.name);
+        Assert.Equal("[image] WaveWarningText: LastWave", Lines.Last(l => l.StartsWith("[image] WaveWarningText")));
         Assert.True(Until(() => Engine.SceneName == "WinScreen", 120));
     }
 
@@ -301,8 +300,8 @@ public class EnemyTests : Game, IDisposable
         Put(EnemyID.HLAMP, BLUE, 0);
         Assert.True(Until(() => P1.isDead, 1));
         Assert.Equal(-1, Tug);
-        Assert.Equal(BLUE, GameplayController.instance.GetWinner());
-        Assert.InRange(GameplayController.instance.WinPercent(), 10, 11);
+        Assert.Equal(BLUE, TugController.instance.GetWinner());
+        Assert.InRange(TugController.instance.WinPercent(), 10, 11);
     }
 
     [Fact]
@@ -312,8 +311,8 @@ public class EnemyTests : Game, IDisposable
         for (int i = 0; i < 4; i++) Put(EnemyID.HLAMP, RED, 180 + 10 * i);
         Engine.Run(25);
         Assert.Equal(4, Tug);
-        Assert.Equal(RED, GameplayController.instance.GetWinner());
-        Assert.InRange(GameplayController.instance.WinPercent(), 9, 11);
+        Assert.Equal(RED, TugController.instance.GetWinner());
+        Assert.InRange(TugController.instance.WinPercent(), 9, 11);
     }
 
     [Fact]

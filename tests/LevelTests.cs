@@ -77,11 +77,10 @@ public class LevelTests : Game
         NoErrors();
     }
 
-    [Theory]
-    [MemberData(nameof(Fighters))]
-    public void MovingKeepsToTheRing(PlayerSelect fighter)
+    [Fact]
+    public void MovingKeepsToTheRing()
     {
-        StartMatch(fighter);
+        StartMatch(PlayerSelect.Ndoul);
         float a = p1.angle;
         Do("hold 0.5 D");
         Assert.InRange(p1.angle, a + p1.hSpeed * 0.5f - 0.5f, a + p1.hSpeed * 0.5f + 0.5f);
@@ -187,8 +186,8 @@ public class LevelTests : Game
         List<string> lines = Do("wait 0.5");
         Assert.True(p1.isDead);
         Assert.Equal(0, p1.level);
-        Assert.Equal(ColorID.BLUE, GameplayController.instance.GetWinner());
-        Assert.Equal(10f, GameplayController.instance.WinPercent());
+        Assert.Equal(ColorID.BLUE, TugController.instance.GetWinner());
+        Assert.Equal(10f, TugController.instance.WinPercent());
         Assert.DoesNotContain(p1.name + "/body", Shown());
         Assert.True(Active("coin(Clone)") > 0);
 

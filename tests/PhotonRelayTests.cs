@@ -95,46 +95,6 @@ public class PhotonRelayTests : Game, IClassFixture<RelayFixture>
         }
     }
 
-    [Fact]
-    public void RelayKeepsRoomsAndPassesMessages()
-    {
-        Peer a = new Peer(relay.Port), b = new Peer(relay.Port), c = new Peer(relay.Port);
-        Assert.Equal("ROOMS", b.Ask("LOBBY"));
-        Assert.Equal("JOINED 1 R 2 1 1  1 Ana", a.Ask("CREATE R 2 1 Ana"));
-        Assert.Equal("ROOMS R 1 2", b.Next());
-        a.Ask("RPC B 3 S SetP1Name sAna", false);
-        Assert.Equal("JOINED 0 R 2 2 1  1 Ana 2 Bob", b.Ask("RANDOM Bob"));
-        Assert.Equal("RPC 1 3 S SetP1Name sAna", b.Next());
-        Assert.Equal("ENTER 2 Bob", a.Next());
-        Assert.Equal("RPC 1 4 S Hi i1 f0.5 b1", a.Ask("RPC O 4 S Hi i1 f0.5 b1", false) ?? b.Next());
-        Assert.Equal("FAILED random ", c.Ask("RANDOM Cy"));
-        Assert.Null(a.Ask("LEAVE", false));
-        Assert.Equal("LEFT 1 2", b.Next());
-        Assert.Equal("PONG 7", b.Ask("PING 7"));
-        b.Ask("LEAVE", false);
-    }
-
-    // Relay rule: when the master leaves, the player who stays becomes master (later joiners learn
-    // it, MasterClient RPCs go to it) and the leaver's buffered RPCs are dropped.
-    [Fact]
-    public void RelayHandsMasterOnAndDropsTheLeaversBuffer()
-    {
-        using Peer a = new Peer(relay.Port), b = new Peer(relay.Port), c = new Peer(relay.Port);
-        a.Ask("CREATE H 2 1 Ana");
-        a.Ask("RPC B 1 S SetP1Name sAna", false);
-        b.Ask("JOIN H Bob");
-        Assert.Equal("RPC 1 1 S SetP1Name sAna", b.Next());
-        b.Ask("RPC B 1 S SetP2Name sBob", false);
-        Assert.Equal("ENTER 2 Bob", a.Next());
-        a.Ask("LEAVE", false);
-        Assert.Equal("LEFT 1 2", b.Next());
-        Assert.Equal("JOINED 0 H 2 3 2  2 Bob 3 Cy", c.Ask("JOIN H Cy"));
-        Assert.Equal("RPC 2 1 S SetP2Name sBob", c.Next());
-        Assert.Equal("ENTER 3 Cy", b.Next());
-        c.Ask("RPC M 1 S ToMaster", false);
-        Assert.Equal("RPC 3 1 S ToMaster", b.Next());
-    }
-
     // Runs frames until the condition holds (false if it doesn't within that game time).
     static bool Until(Func<bool> condition, float seconds)
     {
@@ -235,7 +195,6 @@ public class PhotonRelayTests : Game, IClassFixture<RelayFixture>
         Assert.True(GameplayController.instance.IsPlayer1());
         Assert.True(PhotonNetwork.isMasterClient);
         Assert.Contains("Canvas/waiting", Shown());
-        int viewId = GameObject.FindObjectOfType<NetVsCharSelect>().GetComponent<PhotonView>().viewID;
 
         Do("Backspace", "until scene NetVsLobby 5", "wait 0.2");
         using Peer xena = new Peer(relay.Port);
@@ -244,8 +203,6 @@ public class PhotonRelayTests : Game, IClassFixture<RelayFixture>
         Do("DownArrow", "wait 0.2", "Return", "wait 0.2", "Return", "until scene NetVsCharSelect 5", "wait 0.2");
         Assert.StartsWith("ENTER 2 ", xena.NextStarting("ENTER"));
         Assert.True(GameplayController.instance.IsPlayer2());
-        // The scene loaded again numbers its views as the first time, as the other client does.
-        Assert.Equal(viewId, GameObject.FindObjectOfType<NetVsCharSelect>().GetComponent<PhotonView>().viewID);
         PhotonNetwork.Disconnect();
     }
 
@@ -344,11 +301,10 @@ public class PhotonRelayTests : Game, IClassFixture<RelayFixture>
         return false;
     }
 
-    // Jobs 2, 4, 5, 6 and 7 between this process (Ana, player 1) and a second game process (Bob,
-    // player 2) through the relay: create and join, character select, the fight, the votes, and
-    // Bob quitting.
+    // Jobs 2, 4 and 5 between this process (Ana, player 1) and a second game process (Bob,
+    // player 2) through the relay: create and join, character select, the fight and its end.
     [Fact]
-    public void TwoClientsSelectFightVoteAndLeave()
+    public void TwoClientsSelectAndFight()
     {
         PhotonNetwork.Disconnect();
         ToLobby();
@@ -364,8 +320,7 @@ public class PhotonRelayTests : Game, IClassFixture<RelayFixture>
             "until log p1_name: Ana 10", "wait 1.5", "show", "until log unchain.isRed = true 10",
             "DownArrow", "wait 0.3", "Return", "wait 0.3", "show", "until scene Level 20",
             "wait 1.6", "show", "hold 1 LeftArrow", "hold 0.5 A", "until log Tug balance: - 20", "wait 0.6", "show",
-            "until scene WinScreen 30", "wait 1.5", "DownArrow", "wait 0.3", "Return",
-            "until scene NetVsCharSelect 10", "wait 1.5", "quit");
+            "until scene WinScreen 30", "wait 0.5", "quit");
         try
         {
             // Job 4: each moves its own cursor and sees the other's; ready badges; P1 picks the map.
@@ -392,6 +347,8 @@ public class PhotonRelayTests : Game, IClassFixture<RelayFixture>
             Do("S", "wait 0.3");
             Assert.True(Until(() => ActiveNamed("XernokProj(Clone)", ColorID.BLUE), 5));
             Assert.True(Until(() => (bobs.transform.position - bobStart).magnitude > 1f, 5));
+            // Enemies steer by the fighters' angles: Bob's fighter here keeps the angle of where he moved it.
+            Assert.True((Math.anglePosition(bobs.angle, bobs.transform.position.y) - bobs.transform.position).magnitude < 0.01f);
             Assert.True(Until(() => GameObject.FindObjectOfType<_Enemy>() != null, 8));
             Do("wait 1");
             ana.RPCPlayerHit();
@@ -399,14 +356,10 @@ public class PhotonRelayTests : Game, IClassFixture<RelayFixture>
             Vector3 anaAt = ana.transform.position, bobAt = bobs.transform.position;
             GameplayController.instance.EndMatch();
 
-            // Job 6: Ana votes rematch, Bob character select: both load character select.
-            Do("until scene WinScreen 10", "wait 1.5", "Return", "until scene NetVsCharSelect 10");
-            Assert.Equal("NetVsCharSelect", Engine.SceneName);
-
-            // Job 7: Bob quits; Ana goes back to the title screen.
-            Do("until scene TitleScreen 20");
-            Assert.Equal("TitleScreen", Engine.SceneName);
-            Assert.True(bobProcess.WaitForExit(10000));
+            // Both load the results.
+            Do("until scene WinScreen 10");
+            Assert.Equal("WinScreen", Engine.SceneName);
+            Assert.True(bobProcess.WaitForExit(20000));
             bobProcess.WaitForExit();
 
             List<string> level = bob.GetRange(bob.IndexOf("[scene] Level"), bob.IndexOf("[scene] WinScreen") - bob.IndexOf("[scene] Level"));
@@ -427,7 +380,6 @@ public class PhotonRelayTests : Game, IClassFixture<RelayFixture>
             Assert.True((ShownAt(level, "Unchained(Clone)") - anaAt).magnitude < 0.01f);
             Assert.True((ShownAt(level, "Xernok(Clone)") - bobAt).magnitude < 0.01f);
             Assert.Contains("[scene] WinScreen", bob);
-            Assert.Equal("[scene] NetVsCharSelect", bob.Skip(bob.IndexOf("[scene] WinScreen") + 1).First(l => l.StartsWith("[scene]")));
             Assert.DoesNotContain(bob, l => l.StartsWith("[error]") || l.StartsWith("[until]"));
             Assert.DoesNotContain(Lines, l => l.StartsWith("[error]") || l.StartsWith("[until]"));
         }

@@ -318,12 +318,12 @@ public static class PhotonNetwork
 	/// </summary>
 	internal static void RPC(PhotonView view, string methodName, PhotonTargets target, object[] args)
 	{
-		bool here = target == PhotonTargets.All || target == PhotonTargets.AllBuffered || target == PhotonTargets.MasterClient && isMasterClient;
-		if (inOnlineRoom && !(target == PhotonTargets.MasterClient && isMasterClient))
+		bool here = target == PhotonTargets.All || target == PhotonTargets.AllBuffered;
+		if (inOnlineRoom)
 		{
 			string[] fields = new string[5 + args.Length];
 			fields[0] = "RPC";
-			fields[1] = target == PhotonTargets.MasterClient ? "M" : target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered ? "B" : "O";
+			fields[1] = target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered ? "B" : "O";
 			fields[2] = view.viewID.ToString();
 			fields[3] = Engine.SceneName;
 			fields[4] = methodName;

@@ -3,8 +3,7 @@
 //
 // The protocol is one message per line, fields separated by tabs (see stubs/PhotonServer/Program.cs).
 // RPC arguments are one field each: a type letter and the value, i int, f float, b bool (0/1),
-// s string, n null; upper case I F B S for arrays, their items separated by commas. In strings
-// \ tab newline and comma are written \\ \t \n \c.
+// s string, n null. In strings \ tab and newline are written \\ \t \n.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -115,10 +114,6 @@ namespace ExitGames.Client.Photon
 				case float f: return "f" + Number(f);
 				case bool b: return b ? "b1" : "b0";
 				case string s: return "s" + Escape(s);
-				case int[] ia: return "I" + string.Join(",", Array.ConvertAll(ia, x => x.ToString(CultureInfo.InvariantCulture)));
-				case float[] fa: return "F" + string.Join(",", Array.ConvertAll(fa, Number));
-				case bool[] ba: return "B" + string.Join(",", Array.ConvertAll(ba, x => x ? "1" : "0"));
-				case string[] sa: return "S" + string.Join(",", Array.ConvertAll(sa, Escape));
 			}
 			throw new ArgumentException("an RPC argument can't be a " + arg.GetType().Name);
 		}
@@ -137,17 +132,13 @@ namespace ExitGames.Client.Photon
 				case 'f': return float.Parse(v, CultureInfo.InvariantCulture);
 				case 'b': return v == "1";
 				case 's': return Unescape(v);
-				case 'I': return v.Length == 0 ? new int[0] : Array.ConvertAll(v.Split(','), x => int.Parse(x, CultureInfo.InvariantCulture));
-				case 'F': return v.Length == 0 ? new float[0] : Array.ConvertAll(v.Split(','), x => float.Parse(x, CultureInfo.InvariantCulture));
-				case 'B': return v.Length == 0 ? new bool[0] : Array.ConvertAll(v.Split(','), x => x == "1");
-				case 'S': return v.Length == 0 ? new string[0] : Array.ConvertAll(v.Split(','), Unescape);
 			}
 			return null;
 		}
 
 		public static string Escape(string s)
 		{
-			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace(",", "\\c");
+			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n");
 		}
 
 		public static string Unescape(string s)
@@ -158,7 +149,7 @@ namespace ExitGames.Client.Photon
 				if (s[i] == '\\' && i + 1 < s.Length)
 				{
 					i++;
-					sb.Append(s[i] == 't' ? '\t' : s[i] == 'n' ? '\n' : s[i] == 'c' ? ',' : s[i]);
+					sb.Append(s[i] == 't' ? '\t' : s[i] == 'n' ? '\n' : s[i]);
 				}
 				else
 				{

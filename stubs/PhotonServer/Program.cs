@@ -9,7 +9,7 @@
 //   CREATE room maxPlayers visible(1/0) playerName
 //   JOIN room playerName / RANDOM playerName / LEAVE
 //   RPC kind viewId scene method args...    kind O = the others, B = the others and kept for
-//                                           later joiners, M = the master client
+//                                           later joiners
 //   REMOVERPCS viewId                       drops the kept RPCs of that view
 //   SCENE name                              the master loaded that scene (automaticallySyncScene)
 //   SYNC viewId scene x y z qx qy qz qw     a view's observed Transform moved; to the others
@@ -60,7 +60,6 @@ public static class Program
 		public string name;
 		public int maxPlayers;
 		public bool visible;
-		public bool open = true;
 		public List<Client> players = new List<Client>();
 		public int nextActor = 1;
 		public int master;
@@ -176,7 +175,7 @@ public static class Program
 			case "JOIN":
 				Leave(c);
 				Room named = s_rooms.Find(r => r.name == f[1]);
-				if (named == null || !named.open || named.Full)
+				if (named == null || named.Full)
 				{
 					c.Send("FAILED\tjoin\t" + f[1]);
 					break;
@@ -185,7 +184,7 @@ public static class Program
 				break;
 			case "RANDOM":
 				Leave(c);
-				Room free = s_rooms.Find(r => r.open && r.visible && !r.Full);
+				Room free = s_rooms.Find(r => r.visible && !r.Full);
 				if (free == null)
 				{
 					c.Send("FAILED\trandom\t");
@@ -204,7 +203,7 @@ public static class Program
 				string forward = "RPC\t" + c.actor + line.Substring(line.IndexOf('\t', 4));
 				foreach (Client other in c.room.players)
 				{
-					if (other != c && (f[1] != "M" || other.actor == c.room.master))
+					if (other != c)
 					{
 						other.Send(forward);
 					}

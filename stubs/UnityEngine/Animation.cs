@@ -24,13 +24,6 @@ namespace UnityEngine
 
 		public void SetBool(string name, bool value) { Set(name, value); }
 		public void SetFloat(string name, float value) { Set(name, value); }
-		public void SetInteger(string name, int value) { Set(name, value); }
-		public void SetTrigger(string name)
-		{
-			Engine.Print("[anim] " + this.name + "." + name);
-			Enter(name + "=trigger");
-		}
-		public bool GetBool(string name) { object v; return m_params.TryGetValue(name, out v) && v is bool b && b; }
 		public float GetFloat(string name) { object v; return m_params.TryGetValue(name, out v) && v is float f ? f : 0f; }
 
 		public void Play(string stateName)

@@ -11,7 +11,6 @@ namespace UnityEngine
 		public bool isPlaying { get { return m_playing; } }
 
 		public void Play() { m_playing = true; Print(clip); }
-		public void PlayOneShot(AudioClip oneShot) { Print(oneShot); }
 		public void Stop() { m_playing = false; }
 
 		void Print(AudioClip c)

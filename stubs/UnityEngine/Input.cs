@@ -10,7 +10,6 @@ namespace UnityEngine
 		internal static HashSet<KeyCode> s_forced = new HashSet<KeyCode>();     // pressed anew in the next frame
 		static HashSet<KeyCode> s_held = new HashSet<KeyCode>();
 		static HashSet<KeyCode> s_down = new HashSet<KeyCode>();
-		static HashSet<KeyCode> s_up = new HashSet<KeyCode>();
 
 		// The axes and buttons of the project's input settings.
 		static readonly HashSet<string> s_axes = new HashSet<string> {
@@ -26,8 +25,6 @@ namespace UnityEngine
 			s_down = new HashSet<KeyCode>();
 			foreach (KeyCode k in held)
 				if (!s_held.Contains(k) || s_forced.Contains(k)) s_down.Add(k);
-			s_up = new HashSet<KeyCode>(s_held);
-			s_up.ExceptWith(held);
 			s_held = held;
 			s_forced = new HashSet<KeyCode>();
 		}
@@ -38,13 +35,10 @@ namespace UnityEngine
 			s_forced = new HashSet<KeyCode>();
 			s_held = new HashSet<KeyCode>();
 			s_down = new HashSet<KeyCode>();
-			s_up = new HashSet<KeyCode>();
 		}
 
 		public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
-		public static bool anyKey { get { return s_held.Count > 0; } }
 		public static bool anyKeyDown { get { return s_down.Count > 0; } }
 
 		public static string[] GetJoystickNames() { return new string[0]; }
@@ -56,7 +50,6 @@ namespace UnityEngine
 		}
 		public static bool GetButton(string buttonName) { CheckButton(buttonName); return false; }
 		public static bool GetButtonDown(string buttonName) { CheckButton(buttonName); return false; }
-		public static bool GetButtonUp(string buttonName) { CheckButton(buttonName); return false; }
 		static void CheckButton(string buttonName)
 		{
 			if (!s_buttons.Contains(buttonName)) throw new ArgumentException("Input Button " + buttonName + " is not setup.");

@@ -4,8 +4,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return Engine.FrameTime; } }
-		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 		public static float time { get { return (float)Engine.s_time; } }
-		public static int frameCount { get { return Engine.FrameCount; } }
 	}
 }

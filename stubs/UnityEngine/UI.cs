@@ -1,4 +1,5 @@
-// Stand-in for Unity's UI: Text (changes printed as "[text] OBJNAME: VALUE"), InputField, Image, RawImage; Canvas, RectTransform.
+// Stand-in for Unity's UI: Text (changes printed as "[text] OBJNAME: VALUE"), InputField, Image (sprite changes printed as
+// "[image] OBJNAME: SPRITE"), RawImage; Canvas, RectTransform.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -28,7 +29,18 @@ namespace UnityEngine.UI
 
 	public class Image : Graphic
 	{
-		public Sprite sprite;
+		Sprite m_sprite;
+
+		public Sprite sprite
+		{
+			get { return m_sprite; }
+			set
+			{
+				if (value == m_sprite) return;
+				m_sprite = value;
+				Engine.Print("[image] " + name + ": " + (value != null ? value.name : ""));
+			}
+		}
 	}
 
 	public class RawImage : Graphic

@@ -14,6 +14,7 @@ namespace UnityEngine
 		public static float Sin(float f) { return (float)System.Math.Sin(f); }
 		public static float Cos(float f) { return (float)System.Math.Cos(f); }
 		public static float Acos(float f) { return (float)System.Math.Acos(f); }
+		public static float Atan2(float y, float x) { return (float)System.Math.Atan2(y, x); }
 
 		public static float Clamp(float value, float min, float max)
 		{
