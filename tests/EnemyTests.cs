@@ -31,6 +31,7 @@ public class EnemyTests : Game, IDisposable
         GameplayController.instance.SetP2Type(p2);
         string noCommands = System.IO.Path.GetTempFileName();
         Program.Main(new[] { "--scene", "Level", noCommands });
+        System.IO.File.Delete(noCommands);
         PrefabManager pm = PrefabManager.instance;
         if (waveSet != null) pm.waveSetDataFile = new TextAsset(waveSet);
         if (spawns != null) pm.spawnDataFile = new TextAsset(spawns);
