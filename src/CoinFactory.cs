@@ -93,9 +93,6 @@ public class CoinFactory
     {
         if (IsOwnId(inCoin.GetNetNode().id))
         {
-            // A node popped from a pool keeps its old links, which an empty list would keep.
-            inCoin.m_Node.next = null;
-            inCoin.m_Node.prev = null;
             m_coins.pushfront(inCoin.m_Node);
         }
     }

@@ -39,6 +39,7 @@ public class KSethBurstParticleBehavior : ParticleBehavior
 
 		transform.position = Math.anglePosition(inAngle, inHeight);
 		m_color = inColor;
+		m_lifeTime = inLifetime;
 	}
 
 	void Update()
@@ -67,6 +68,6 @@ public class KSethBurstParticleBehavior : ParticleBehavior
 			m_particleSystems[i].Stop();
 		}
 
-		ParticleFactory.instance.RecyclePlayerBurstEffect(PlayerID.NDOUL, m_node);
+		ParticleFactory.instance.RecyclePlayerBurstEffect(PlayerID.KSETH, m_node);
 	}
 }

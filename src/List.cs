@@ -62,6 +62,7 @@ public class List
 			iter = headNode; // iterator is used to return the object that gets removed
 			headNode = headNode.next; // after the head is removed it has to be set to the next node in the list
 			headNode.prev = null; // The new head element has a previous element attached from old head, so it has to be null
+			iter.next = null; // the popped node no longer leads into this list
 		}
 		else // if headNode is the last element in the list
 		{

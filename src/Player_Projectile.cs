@@ -9,8 +9,8 @@ public class Player_Projectile : Projectile
 	
 	void OnTriggerEnter(Collider inOther)
 	{
-		// isCollision stops a shot from reporting an enemy hit more than once before the recycle
-		// RPC arrives.
+		// isCollision stops a shot from reporting an enemy or fist hit more than once before the
+		// recycle RPC arrives.
 		if(!isCollision)
 		{
 			if (inOther.tag == "Enemy")
@@ -28,6 +28,7 @@ public class Player_Projectile : Projectile
 			}
 			else if(inOther.tag =="Fist")
 			{
+				isCollision = true;
 				//tell the fist it has been hit
 				ProjectileNetworkController.m_instance.GetPhotonView().RPC("RPCNetworkCollideWithOther", PhotonTargets.All, m_objectId, (int)type);
 				

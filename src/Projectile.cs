@@ -234,10 +234,14 @@ public class Projectile : MonoBehaviour {
 
 	[PunRPC]
 	public virtual void AdjustPosition(float inTime) {
-		// Moves the shot forward by the time since inTime and shortens lifespan by the same. For
-		// example, sent at 10.0 and received at 10.1 advances it 0.1 seconds.
+		// Moves the shot forward by the time since inTime and restarts its lifespan timer shortened
+		// by the same, for this use only. For example, sent at 10.0 and received at 10.1 advances it
+		// 0.1 seconds.
 		float timeDif = Time.time - inTime;
 		lifespan -= timeDif;
+		StopCoroutine("destroy");
+		StartCoroutine("destroy");
+		lifespan += timeDif;
 		projUpdate(timeDif);
 	}
 

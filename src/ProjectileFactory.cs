@@ -679,10 +679,12 @@ public class ProjectileFactory
                     tempProjectile.Activate(inHeight, inAngle, inHSpeed, inVSpeed, inColor);
                 }
 
-                // This line is also reached when only the other side's pool holds shots, for
-                // example online as player one with an empty P1 pool. No branch runs then, and
-                // null is returned without building a new shot.
-                return changeArgument;
+                // When only the other side's pool holds shots, for example online as player one
+                // with an empty P1 pool, no branch runs and a new shot is built below.
+                if (changeArgument != null)
+                {
+                    return changeArgument;
+                }
             }
         }
 

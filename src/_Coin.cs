@@ -81,12 +81,12 @@ public class _Coin : MonoBehaviour {
 
 	void MainUpdate() {
 		SeekCheck();
-		Mathf.MoveTowards(spawnSpeedX, 0f, Time.deltaTime*0.5f);
+		spawnSpeedX = Mathf.MoveTowards(spawnSpeedX, 0f, Time.deltaTime*0.5f);
 		angle = angle + spawnSpeedX*Time.deltaTime;
 		transform.rotation = Quaternion.AngleAxis(-angle, Vector3.up);
 		transform.position = Math.anglePosition(angle, yLerp);
 
-		Mathf.MoveTowards(spawnSpeedY, 0f, Time.deltaTime*0.5f);
+		spawnSpeedY = Mathf.MoveTowards(spawnSpeedY, 0f, Time.deltaTime*0.5f);
 		yLerp = yLerp + spawnSpeedY * Time.deltaTime;
 		// Reversing the vertical speed keeps the drift between heights 1 and 10.
 		if(yLerp > 10f || yLerp < 1f) {
@@ -96,12 +96,12 @@ public class _Coin : MonoBehaviour {
 
 	void NoSeekCheckUpdate() {
 
-		Mathf.MoveTowards(spawnSpeedX, 0f, Time.deltaTime*0.5f);
+		spawnSpeedX = Mathf.MoveTowards(spawnSpeedX, 0f, Time.deltaTime*0.5f);
 		angle = angle + spawnSpeedX * Time.deltaTime;
 		transform.rotation = Quaternion.AngleAxis(-angle, Vector3.up);
 		transform.position = Math.anglePosition(angle, yLerp);
 
-		Mathf.MoveTowards(spawnSpeedY, 0f, Time.deltaTime*0.5f);
+		spawnSpeedY = Mathf.MoveTowards(spawnSpeedY, 0f, Time.deltaTime*0.5f);
 		yLerp = yLerp + spawnSpeedY * Time.deltaTime;
 		if(yLerp > 10f || yLerp < 1f) {
 			spawnSpeedY = spawnSpeedY*-1;

@@ -587,9 +587,9 @@ public class _Enemy : MonoBehaviour {
             StartCoroutine("frozenState");
         }
         else if(frozen == true) {
-            StopCoroutine(frozenState());
+            StopCoroutine("frozenState");
 
-            StartCoroutine(frozenState());
+            StartCoroutine("frozenState");
         }
     }
 

@@ -21,7 +21,7 @@ public class gobblerShot : Enemy_Projectile
             inTime = Time.deltaTime;
         }
 
-        angle += hSpeed * Time.deltaTime * 2.864789f; 
+        angle += hSpeed * inTime * 2.864789f; 
 
         transform.position = Math.anglePosition(angle, transform.position.y + vSpeed * inTime);
     }

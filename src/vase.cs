@@ -179,12 +179,23 @@ public class vase : _Enemy
     }
     protected override void updateForPing()
     {
-        // Extrapolates both axes by the ping in seconds. DiagonalCheck may then start the vertical
-        // leg.
+        // A vase with no pattern yet stays still. Otherwise this extrapolates both axes by the ping
+        // in seconds; DiagonalCheck may then start the vertical leg, and a triangle bounces instead.
+        if (myUpdate == NullUpdate)
+        {
+            return;
+        }
         angle += (int)dir * hSpeed * PhotonNetwork.GetPing() * 0.001f;
         transform.position = Math.anglePosition(angle, transform.position.y + vSpeed * PhotonNetwork.GetPing() * 0.001f);
         rotUpdate();
-        DiagonalCheck();
+        if (myPattern == VasePatterns.TRIANGLE)
+        {
+            TriangleCheck();
+        }
+        else
+        {
+            DiagonalCheck();
+        }
     }
     private void SetRandomDirection()
     {

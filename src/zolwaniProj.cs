@@ -72,9 +72,9 @@ public class ZolwaniProj : Player_Projectile {
 
 		lifespan = inDuration;
 
-		// An |inHSpeed| of exactly 1 flies straight; otherwise the sign of vSpeed picks the sine
-		// or cosine path. A vSpeed of zero keeps the path from this pooled object's previous use.
-		if (Mathf.Abs(inHSpeed) == 1.0f)
+		// An |inHSpeed| of exactly 1, or a vSpeed of zero, flies straight; otherwise the sign of
+		// vSpeed picks the sine or cosine path.
+		if (Mathf.Abs(inHSpeed) == 1.0f || inVSpeed == 0)
 		{
 			projUpdate = ZolwaniProjUpdateStraight;
 		}

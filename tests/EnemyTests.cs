@@ -264,6 +264,12 @@ public class EnemyTests : Game, IDisposable
             Engine.Run(0.6f);
             Assert.False(e.frozen);
             Assert.True(e.angle > a);
+            // Freezing it again restarts its thaw.
+            e.Freeze();
+            Engine.Run(2);
+            e.Freeze();
+            Engine.Run(1.5f);
+            Assert.True(e.frozen);
         }
     }
 
@@ -353,6 +359,8 @@ public class EnemyTests : Game, IDisposable
         Assert.True(blue.isMine() && !red.isMine());
         GameplayController.instance.SetPlayerSide(PlayerSide.P2);
         Assert.True(!blue.isMine() && red.isMine());
+        // Its own shot pool is empty while player 1's is not: a new shot is made.
+        Assert.True(Shot(EnemyID.SANDGOLER, RED, 90).gameObject.activeSelf);
 
         // Player 2's spawner does nothing; its enemies come by id from player 1's.
         PrefabManager.instance.waveSetDataFile = new TextAsset("0.1 0");

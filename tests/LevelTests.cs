@@ -132,6 +132,12 @@ public class LevelTests : Game
         lines = Do("wait 0.2");
         Assert.Equal(1, p1.level);
         Assert.True(Has(lines, "[sound] lvlUp"));
+
+        // A coin's spawn drift slows by 0.5 a second.
+        CoinFactory.instance.SpawnCoin(ColorID.BLUE, 5, 180, 5, 0, true, false, true);
+        Transform coin = Engine.Objects.Last(o => o.name == "coin(Clone)" && o.activeInHierarchy).transform;
+        Do("wait 0.4");
+        Assert.InRange(Mathf.Atan2(coin.position.z, coin.position.x) * Mathf.Rad2Deg, 181.95f - 360, 181.97f - 360);
         NoErrors();
     }
 
@@ -172,6 +178,29 @@ public class LevelTests : Game
                 Assert.Equal(22, p1.gameObject.layer);
                 break;
         }
+        NoErrors();
+    }
+
+    // An effect lives its lifetime, then goes back to its own fighter's pool; a popped node leaves
+    // its list behind.
+    [Fact]
+    public void EffectsReturnToTheirOwnPool()
+    {
+        StartMatch(PlayerSelect.Kseth);
+        ParticleFactory.instance.SpawnBurstParticleEffect(PlayerID.KSETH, true, 5, 90, ColorID.RED, 1f);
+        Do("wait 0.5");
+        Assert.Equal(1, Active("KSethBurstEffect(Clone)"));
+        Do("wait 0.6");
+        Assert.Equal(0, Active("KSethBurstEffect(Clone)"));
+        ParticleFactory.instance.SpawnBurstParticleEffect(PlayerID.KSETH, true, 5, 90, ColorID.RED, 1f);
+        Assert.Single(Engine.Objects, o => o.name == "KSethBurstEffect(Clone)");
+
+        List a = new List(), b = new List();
+        a.pushfront(new Node());
+        a.pushfront(new Node());
+        b.pushfront(a.popfront());
+        b.popfront();
+        Assert.Null(b.getFront());
         NoErrors();
     }
 
