@@ -420,7 +420,7 @@ public class LobbyScript : MonoBehaviour
                 break;
 
 			case Status.Choose:
-				online_text.SetActive(true);
+				online_text.SetActive(false);
                 CreateRoom.SetBool("isOn", false);
                 JoinRoom.SetBool("isOn", false);
                 break;

@@ -134,7 +134,7 @@ public class ModelViewerFade : MonoBehaviour {
         Zolwani_blue.color = fadedOut;
 
         curMaterial = new Material[3];
-        targetMaterial = new Material[3];
+        targetMaterial = curMaterial;
         // Red starts on Ndoul and blue on Kseth, and the two stands turn in opposite directions.
         // Any other colour sets up no model and leaves rotate at zero.
         if(myColor == ColorID.RED) {
@@ -143,6 +143,7 @@ public class ModelViewerFade : MonoBehaviour {
             curMaterial[0] = NDoul_red;
             curMaterial[1] = NDoul_sash_red;
             curMaterial[2] = NDoul_wing_red;
+            flex = ndoul;
             rotate = rotateSpeed;
         } else if (myColor == ColorID.BLUE) {
             current = Mesh.Kseth;
@@ -150,6 +151,7 @@ public class ModelViewerFade : MonoBehaviour {
             curMaterial[0] = KSeth_blue;
             curMaterial[1] = KSeth_sash_blue;
             curMaterial[2] = KSeth_wing_blue;
+            flex = kseth;
             rotate = -rotateSpeed;
         }
 

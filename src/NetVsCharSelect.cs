@@ -87,6 +87,7 @@ public class NetVsCharSelect : MonoBehaviour
 		if (networkMode == Network.Online)
 		{
 			if(!PhotonNetwork.connected){
+				_update = WaitingUpdate;
 				Application.LoadLevel("NetVsLobby");
 			}
 			else{

@@ -21,7 +21,7 @@ public class RoomButton : MonoBehaviour
     public void CheckRoom()
     {
         if (m_name != roomName.name)
-            Destroy(this);
+            Destroy(gameObject);
     }
     /// <summary>
     /// A null RoomInfo means the random-room entry. A listed room is joined only if the snapshot

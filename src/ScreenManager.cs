@@ -859,6 +859,7 @@ public class ScreenManager : MonoBehaviour {
             case MenuState.Name:
                 inputPanel.SetActive(true);
                 InputNameField.gameObject.SetActive(true);
+                InputNameField.onEndEdit = new InputField.SubmitEvent();
                 InputNameField.onEndEdit.AddListener(delegate { EnterName(InputNameField); });
                 InputNameField.Select();
                 InputNameField.ActivateInputField();

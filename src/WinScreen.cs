@@ -365,30 +365,31 @@ public class WinScreen : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on every client and also moves the shared currentSelect. A quit vote (index 2) makes
-    /// each receiving client send Quit to all without waiting for the other vote.
+    /// Runs on every client and leaves this client's currentSelect as it is. A quit vote (index 2)
+    /// makes each receiving client send Quit to all without waiting for the other vote.
     /// </summary>
     [PunRPC]
     void EnterSelection(int playerNum, int currentIndex)
     {
+        RoomButton vote = currentSelect;
         switch (currentIndex) 
         {
             case 0:
-                 currentSelect = rematch;
+                 vote = rematch;
                 break;
             case 1:
-                currentSelect = charselect;
+                vote = charselect;
                 break;
             case 2:
-                currentSelect = quit;
+                vote = quit;
                 photonView.RPC("Quit", PhotonTargets.All);
                 break;
         }
         if (playerNum == 1)
-            P1Select = currentSelect;                  
+            P1Select = vote;                  
 
         else if (playerNum == 2)
-            P2Select = currentSelect;
+            P2Select = vote;
         
         
         // Only the master resolves, so the outcome RPC is sent once per pair of votes.

@@ -327,8 +327,8 @@ public class doorBehavior : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides both loss overlays, so this transition never shows one. It resets no sizes; the close
-    /// phase rewrites only positions.
+    /// Hides both loss overlays, so this transition never shows one. It puts the walls and doors
+    /// back to their base size that a flythrough changed; the close phase rewrites positions.
     /// </summary>
     public void CloseDoors()
     {
@@ -342,6 +342,11 @@ public class doorBehavior : MonoBehaviour
         m_rightDoor.SetActive(true);
         m_leftWall.SetActive(true);
         m_rightWall.SetActive(true);
+
+        m_leftWall.GetComponent<RectTransform>().sizeDelta = new Vector2(m_baseWallWidth, m_baseWallHeight);
+        m_rightWall.GetComponent<RectTransform>().sizeDelta = new Vector2(m_baseWallWidth, m_baseWallHeight);
+        m_leftDoor.GetComponent<RectTransform>().sizeDelta = new Vector2(m_baseDoorWidth, m_baseWallHeight);
+        m_rightDoor.GetComponent<RectTransform>().sizeDelta = new Vector2(m_baseDoorWidth, m_baseWallHeight);
 
         m_redLoss.SetActive(false);
         m_blueLoss.SetActive(false);

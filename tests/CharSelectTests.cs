@@ -74,6 +74,20 @@ public class CharSelectTests : Game
         Assert.Equal("Level", Engine.SceneName);
     }
 
+    // A stand's first model change while the pick is the random option keeps the shown fighter.
+    [Fact]
+    public void RandomFirstPickKeepsTheViewer()
+    {
+        ToCharSelect();
+        Do("wait 2.5");
+        GameObject viewer = (GameObject)Object.Instantiate(GameObject.Find("modelViewerRed"));
+        GameplayController.instance.SetP1Type(PlayerSelect.Rand);
+        viewer.GetComponent<ModelViewerFade>().AdjustModelViewer();
+        List<string> lines = Do("wait 2.5");
+        Assert.DoesNotContain(lines, l => l.StartsWith("[error]"));
+        Assert.True(Has(lines, "[clip] ndoul_red: Burst"));
+    }
+
     [Fact]
     public void VsCharSelectCycles()
     {

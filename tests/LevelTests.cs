@@ -227,4 +227,17 @@ public class LevelTests : Game
         Assert.False(p1.isDead);
         NoErrors();
     }
+
+    // Closing the doors after the start's open and flythrough brings walls and doors back to 400 wide.
+    [Fact]
+    public void DoorsCloseAtBaseSizeAfterTheFlythrough()
+    {
+        StartMatch(PlayerSelect.Kseth);
+        Do("wait 3");
+        doorBehavior doors = doorBehavior.m_instance;
+        doors.CloseDoors();
+        Do("wait 1");
+        Assert.Equal(400f, doors.m_leftWall.GetComponent<RectTransform>().sizeDelta.x);
+        Assert.Equal(400f, doors.m_rightDoor.GetComponent<RectTransform>().sizeDelta.x);
+    }
 }
