@@ -9,7 +9,7 @@ public class RoomButton : MonoBehaviour
     
 {
 
-    private RoomInfo roomName;
+    private RoomInfo roomInfo;
     private string m_name;
     public Sprite highlight;
     public Sprite normal;
@@ -20,7 +20,7 @@ public class RoomButton : MonoBehaviour
     }
     public void CheckRoom()
     {
-        if (m_name != roomName.name)
+        if (m_name != roomInfo.name)
             Destroy(gameObject);
     }
     /// <summary>
@@ -30,23 +30,23 @@ public class RoomButton : MonoBehaviour
     public void JoinRoom()
     {
 
-        if (roomName == null)
+        if (roomInfo == null)
         {
             GameplayController.instance.SetPlayerSide(PlayerSide.P2);
             PhotonNetwork.JoinRandomRoom();
         }
-        else if (roomName.playerCount < roomName.maxPlayers)
+        else if (roomInfo.playerCount < roomInfo.maxPlayers)
         {
             GameplayController.instance.SetPlayerSide(PlayerSide.P2);
             PhotonNetwork.JoinRoom(m_name);
         }
     }
 
-    public void SetRoomName(RoomInfo _roomName)
+    public void SetRoomName(RoomInfo _roomInfo)
     {
-        roomName = _roomName;
-        transform.GetChild(0).GetComponent<Text>().text = roomName.name;
-        m_name = roomName.name;
+        roomInfo = _roomInfo;
+        transform.GetChild(0).GetComponent<Text>().text = roomInfo.name;
+        m_name = roomInfo.name;
     }
 
     public void Highlight()
