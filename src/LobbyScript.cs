@@ -498,7 +498,7 @@ public class LobbyScript : MonoBehaviour
 			break;
 		case Status.CreateRoom:
 			// Entering CreateRoom creates a two-player room named after the player at once.
-			bool x = PhotonNetwork.CreateRoom(GameplayController.instance.GetPlayerName(), new RoomOptions() {maxPlayers = 2}, null);
+			PhotonNetwork.CreateRoom(GameplayController.instance.GetPlayerName(), new RoomOptions() {maxPlayers = 2}, null);
 			break;
 	  
         }
