@@ -25,8 +25,7 @@ public class WaveWarnings : MonoBehaviour
 		m_photonView = GetComponent<PhotonView>();
 
 		_update = NullUpdate;
-		Color newCol = new Color(text.color.r, text.color.g, text.color.b, 0.0f);
-		text.color = newCol;
+		text.color = new Color(text.color.r, text.color.g, text.color.b, 0.0f);
 	}
 	
 	// Update is called once per frame
@@ -45,8 +44,7 @@ public class WaveWarnings : MonoBehaviour
 		// Alpha gains sin/3 each frame, so it rises and falls about every 1.26 seconds at speed 5.
 		transPulse = Mathf.Sin(m_trans)/3.0f;
 
-		Color newCol = new Color(text.color.r, text.color.g, text.color.b, text.color.a + transPulse);
-		text.color = newCol;
+		text.color = new Color(text.color.r, text.color.g, text.color.b, text.color.a + transPulse);
 	}
 
 	IEnumerator WarningTimer()
@@ -54,8 +52,7 @@ public class WaveWarnings : MonoBehaviour
 		// After 2.4 seconds the image is hidden again and the pulse stops.
 		yield return new WaitForSeconds(warningTime);
 
-		Color newCol = new Color(text.color.r, text.color.g, text.color.b, 0.0f);
-		text.color = newCol;
+		text.color = new Color(text.color.r, text.color.g, text.color.b, 0.0f);
 
 		_update = NullUpdate;
 	}
@@ -64,8 +61,7 @@ public class WaveWarnings : MonoBehaviour
 	{
 		// Resets the phase so every warning pulses the same way.
 		m_trans = 0.0f;
-		Color newCol = new Color(text.color.r, text.color.g, text.color.b, 0.0f);
-		text.color = newCol;
+		text.color = new Color(text.color.r, text.color.g, text.color.b, 0.0f);
 		_update = WarningUpdate;
 		StartCoroutine(WarningTimer());
 	}
