@@ -18,8 +18,7 @@ public class GameplayController : MonoBehaviour
                 m_instance = GameObject.FindObjectOfType<GameplayController>();
                 if (m_instance == null)
                 {
-                    GameObject go = new GameObject("GameplayController");
-                    m_instance = go.AddComponent<GameplayController>();
+                    m_instance = new GameObject("GameplayController").AddComponent<GameplayController>();
                 }
                 DontDestroyOnLoad(m_instance.gameObject);
             }
