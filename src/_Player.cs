@@ -225,9 +225,9 @@ public class _Player : MonoBehaviour
 
     public void FlipModelRight()
     {
-        ModelBody.transform.localEulerAngles = new Vector3(0, 0, 0);
+        ModelBody.transform.localEulerAngles = new Vector3(0, RightRotVal, 0);
         // Only the other clients are told, because this client already set the rotation above.
-        m_photonView.RPC("FlipModel", PhotonTargets.Others, new object[] { 0f });
+        m_photonView.RPC("FlipModel", PhotonTargets.Others, new object[] { RightRotVal });
     }
 
     public void FlipModelLeft()
