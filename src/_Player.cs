@@ -626,16 +626,16 @@ public class _Player : MonoBehaviour
 
     void DropCoins()
     {
-        Vector2 rad;
+        Vector2 coinDir;
 
-        float r = Random.Range(0f, 15f);
+        float coinAngle = Random.Range(0f, 15f);
         // Integer division: an expPerLevel of 5 drops 2 coins per round. The first coin's angle is
         // a random 0 to 15, and each next one is 30 to 42 further on.
         for (int i = 0; i < expPerLevel / 2; i++)
         {
-            rad = Math.projAtAngle(r);
-            CoinFactory.instance.SpawnCoin(type, transform.position.y, angle, rad.x * 5, rad.y * 5, true, false, true);
-            r += Random.Range(30f, 42f);
+            coinDir = Math.projAtAngle(coinAngle);
+            CoinFactory.instance.SpawnCoin(type, transform.position.y, angle, coinDir.x * 5, coinDir.y * 5, true, false, true);
+            coinAngle += Random.Range(30f, 42f);
         }
     }
 
