@@ -562,19 +562,19 @@ public class _Player : MonoBehaviour
     }
     #endregion
 
-    public void SetControl(bool y)
+    public void SetControl(bool enable)
     {
         // turns player control on 
-        if (y)
+        if (enable)
         {
             control = new Control(InControl);
-            GetComponent<BoxCollider>().enabled = y;
+            GetComponent<BoxCollider>().enabled = enable;
         }
         // turns player control off
-        else if (!y)
+        else if (!enable)
         {
             control = new Control(NotInControl);
-            GetComponent<BoxCollider>().enabled = y;
+            GetComponent<BoxCollider>().enabled = enable;
         }
     }
 
