@@ -810,14 +810,14 @@ public class _Player : MonoBehaviour
             return 1;
         }
 
-        int val = 0;
+        int cumulativeExp = 0;
 
         for (int ii = 0; ii <= inLevel; ii++)
         {
-            val += ExperienceFunction(ii, inExpPerLevel);
+            cumulativeExp += ExperienceFunction(ii, inExpPerLevel);
         }
 
-        return val;
+        return cumulativeExp;
     }
 
     private static int ExperienceFunction(int inLevel, int inExpPerLevel)
