@@ -22,7 +22,7 @@ public class ModelViewer : MonoBehaviour
     public ColorID myColor;
 
     //player type of the viewer- dictates which model is showing.
-    private PlayerSelect p;
+    private PlayerSelect playerType;
 
     //final rotation to destination
     public float lerpTo;
@@ -89,16 +89,16 @@ public class ModelViewer : MonoBehaviour
         //assigns player type
         if (myColor == ColorID.RED)
         {
-            // If myColor is neither RED nor BLUE, p keeps its previous value.
-            p = GameplayController.instance.GetP1Type();
+            // If myColor is neither RED nor BLUE, playerType keeps its previous value.
+            playerType = GameplayController.instance.GetP1Type();
         }
         else if (myColor == ColorID.BLUE)
         {
-            p = GameplayController.instance.GetP2Type();
+            playerType = GameplayController.instance.GetP2Type();
         }
 
         //based on player type, lerpTo and check are assigned.
-        switch (p)
+        switch (playerType)
         {
             case PlayerSelect.Chain:
                 lerpTo = Unchained;

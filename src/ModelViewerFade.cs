@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class ModelViewerFade : MonoBehaviour {
     public ColorID myColor;
-    private PlayerSelect p;
+    private PlayerSelect playerType;
     public GameObject model;
     private Animation flex;
     private Animation oldFlex;
@@ -390,8 +390,8 @@ public class ModelViewerFade : MonoBehaviour {
         oldFlex = flex;
         // The red stand follows player one's pick and the blue stand follows player two's.
         if (myColor == ColorID.RED) {
-            p = GameplayController.instance.GetP1Type();
-            switch(p) {
+            playerType = GameplayController.instance.GetP1Type();
+            switch(playerType) {
                 case PlayerSelect.Chain:
                     targetMaterial = new Material[1];
                     targetMaterial[0] = Unchained_red;
@@ -435,8 +435,8 @@ public class ModelViewerFade : MonoBehaviour {
                     break;
             }
         } else if (myColor == ColorID.BLUE) {
-            p = GameplayController.instance.GetP2Type();
-            switch (p) {
+            playerType = GameplayController.instance.GetP2Type();
+            switch (playerType) {
                 case PlayerSelect.Chain:
                     targetMaterial = new Material[1];
                     targetMaterial[0] = Unchained_blue;
