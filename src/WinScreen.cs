@@ -192,8 +192,8 @@ public class WinScreen : MonoBehaviour
     /// </summary>
     void OnlineUpdate()
     {
-        bool p1Start = InputManager.isDown();
-        bool p1Select = InputManager.isUp();
+        bool p1Down = InputManager.isDown();
+        bool p1Up = InputManager.isUp();
 
         bool p1Enter = InputManager.isEnter();
         bool p1Back = InputManager.isBack();
@@ -201,7 +201,7 @@ public class WinScreen : MonoBehaviour
 
         // Every accepted press calls Delay(), which ignores input for 0.1 s so one held press
         // doesn't step through several entries.
-        if (p1Start && !isDelay && !ChoiceLockedIn)
+        if (p1Down && !isDelay && !ChoiceLockedIn)
         {
             s_move.Play();
             Delay();
@@ -212,7 +212,7 @@ public class WinScreen : MonoBehaviour
 
             ChangeSelection();
         }
-        if (p1Select && !isDelay && !ChoiceLockedIn)
+        if (p1Up && !isDelay && !ChoiceLockedIn)
         {
             s_move.Play();
             Delay();
