@@ -903,14 +903,14 @@ public class NetVsCharSelect : MonoBehaviour
 		}
     }
 	
-	public void Highlight(Animator selection, int playerSelect)
+	public void Highlight(Animator selection, int playerSide)
     {
-        if (playerSelect == 1)
+        if (playerSide == 1)
 		{
 			selection.GetComponent<CharSelectTransitions>().SetRed(true);
 			modelViewerRed.GetComponent<PhotonView>().RPC("AdjustModelViewer", PhotonTargets.AllBuffered);
 		}
-        else if (playerSelect == 2)
+        else if (playerSide == 2)
 		{
 			selection.GetComponent<CharSelectTransitions>().SetBlue(true);
 			modelViewerBlue.GetComponent<PhotonView>().RPC("AdjustModelViewer", PhotonTargets.AllBuffered); 
@@ -943,13 +943,13 @@ public class NetVsCharSelect : MonoBehaviour
 		}
     }
 	
-	public void Deselect(Animator selection, int playerSelect)
+	public void Deselect(Animator selection, int playerSide)
     {
-        if (playerSelect == 1)
+        if (playerSide == 1)
 		{
 			selection.GetComponent<CharSelectTransitions>().SetRed(false);
 		}
-        else if (playerSelect == 2)
+        else if (playerSide == 2)
 		{
 			selection.GetComponent<CharSelectTransitions>().SetBlue(false);
 		}
