@@ -988,7 +988,7 @@ public class NetVsCharSelect : MonoBehaviour
 	[PunRPC]
 	public void NetworkSwitchToMap() 
 	{
-		switch((MapSelect)GameplayController.instance.GetMap())
+		switch(GameplayController.instance.GetMap())
 		{
 			case MapSelect.Palace:
 				break;
