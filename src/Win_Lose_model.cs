@@ -15,9 +15,9 @@ public class Win_Lose_model : MonoBehaviour {
         transform.position = _pos;
     }
 
-    public void SetModel(PlayerSelect _playerID, bool isWinner) {
+    public void SetModel(PlayerSelect _playerType, bool isWinner) {
         Winner = isWinner;
-        switch (_playerID) {
+        switch (_playerType) {
             case PlayerSelect.Kseth: {
               go = KSeth;
               go.SetActive(true);

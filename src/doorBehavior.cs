@@ -389,12 +389,12 @@ public class doorBehavior : MonoBehaviour
         }
     }
 
-    // Sets the player sprites using the number and playerID passed in
-    public void SetPlayer(int inPlayerID, int inPlayerNumber)
+    // Sets the player sprites using the number and playerType passed in
+    public void SetPlayer(int inPlayerType, int inPlayerNumber)
     {
         // The int is cast straight to PlayerSelect. An ID with no case leaves the sprite null,
         // which clears that wall's texture.
-        PlayerSelect selectedPlayer = (PlayerSelect) inPlayerID;
+        PlayerSelect selectedPlayer = (PlayerSelect) inPlayerType;
         Texture2D playerSprite = null;
 
         // Only 1 and 2 change anything; any other number leaves both walls alone.
