@@ -106,8 +106,8 @@ public class _Enemy : MonoBehaviour {
 
         void NetUpdate() {}
 
-      public void InControl(bool y) {
-          if(y) { properUpdate = IsMineUpdate; }
+      public void InControl(bool inControl) {
+          if(inControl) { properUpdate = IsMineUpdate; }
           else { properUpdate = NetUpdate; }
       }
 
