@@ -291,8 +291,7 @@ public class _Enemy : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		if(poisoned) {
 			health = health - 4;
-			bool healthCheck = IfHealthZero();
-			if(!healthCheck) {
+			if(!IfHealthZero()) {
 				poisonDamageTaken = poisonDamageTaken + 4;
 				if(poisonDamageTaken >= POISON_DAMAGE_TOTAL) {
 					EnemyNetworkController.instance.GetPhotonView().RPC("PoisonReset", PhotonTargets.All, GetObjectId());
