@@ -189,12 +189,8 @@ public class gobbler : _Enemy
 		if(inNumLives == 0)
 			inNumLives = 4;
 
-        int randomInt;
-
         // The integer range excludes 2, so each style has an even chance.
-        randomInt = Random.Range(0, 2);
-
-        if (randomInt == 0)
+        if (Random.Range(0, 2) == 0)
         {
             shootingStyle = FireType.Shotgun;
             animate["gobblerAtk"].speed = 1.3f;
