@@ -362,7 +362,7 @@ public class ProjectileFactory
 
     public GameObject SpawnPlayerProjectile(PlayerID inPlayerEnum, bool inActive = true, float inHeight = 0, float inAngle = 0, float inRelativeHVel = 0, float inHSpeed = 0, float inVSpeed = 0, ColorID inColor = ColorID.BLUE, bool inForceNew = false, bool inNetworkInstantiate = true) //MOST are default arguments
     {
-        GameObject changeArgument = null;
+        GameObject spawnedProjectile = null;
         Projectile tempProjectile = null;
 
 
@@ -372,10 +372,10 @@ public class ProjectileFactory
         if (inForceNew == false && m_PlayerProjectiles[(int)inColor].getSize() > 0)
         {
             //take first element by declaring local projectile and setting it equal to that element, poppong if off the list
-            changeArgument = m_PlayerProjectiles[(int)inColor].popfront().node;
+            spawnedProjectile = m_PlayerProjectiles[(int)inColor].popfront().node;
 
             //setup local variable and call activate call it with netrpc
-			tempProjectile = changeArgument.GetComponent<Projectile>();
+			tempProjectile = spawnedProjectile.GetComponent<Projectile>();
 
 			// A reused shot is activated only through this RPC. Its target is All, which includes
 			// this client, so there is no direct Activate call here. Every client finds the shot
@@ -418,12 +418,12 @@ public class ProjectileFactory
                 default:
                     Debug.Log("Trying to spawn a player projectile with an invalid player enum: " + (int)inPlayerEnum);
                     // An unknown player returns null before anything is built or sent.
-                    return changeArgument;
+                    return spawnedProjectile;
             }
 
             //create work item based on player
             //NOTE we don't have to deal with a root object in cocos, und
-            changeArgument = Factory.instance.CreateGameObject(tempComponent);
+            spawnedProjectile = Factory.instance.CreateGameObject(tempComponent);
 
             //NetRPC calls are made for spawning / creating new projectiles for all active clients (everyone), due to them begin a special occurance
             if (inNetworkInstantiate)
@@ -436,10 +436,10 @@ public class ProjectileFactory
             }
 
             //create node for factory item (not binary node, needs to hold lots of games objects)
-            tempProjectile = changeArgument.GetComponent<Projectile>();
+            tempProjectile = spawnedProjectile.GetComponent<Projectile>();
             // The node wraps the GameObject. Pools store nodes and popfront().node gives the
             // object back. SetNode lets the shot hand this same node to a recycle call later.
-            Node tempNode = new Node(changeArgument);
+            Node tempNode = new Node(spawnedProjectile);
 
             //assign node to projectile object
             tempProjectile.SetNode(tempNode);
@@ -460,10 +460,10 @@ public class ProjectileFactory
             tempProjectile.Activate(inHeight, inAngle, inRelativeHVel, inHSpeed, inVSpeed, inColor);
 
             //set active dependng on input
-            changeArgument.SetActive(inActive);
+            spawnedProjectile.SetActive(inActive);
         }
 
-		return changeArgument;
+		return spawnedProjectile;
     }
     
     /// <summary>
@@ -472,7 +472,7 @@ public class ProjectileFactory
     /// </summary>
     public GameObject SpawnPlayerProjectile(float inGrowthRate, float inDuration, bool inActive = true, float inHeight = 0, float inAngle = 0, float relativeHVel = 0, float inHSpeed = 0, float inVSpeed = 0, ColorID inColor = ColorID.BLUE, bool inForceNew = false, bool inNetworkInstantiate = true) //MOST are default arguments
     {
-        GameObject changeArgument = null;
+        GameObject spawnedProjectile = null;
         Projectile tempProjectile = null;
 
 
@@ -480,10 +480,10 @@ public class ProjectileFactory
         if (inForceNew == false && m_PlayerProjectiles[(int)inColor].getSize() > 0)
         {
             //take first element by declaring local projectile and setting it equal to that element, poppong if off the list
-            changeArgument = m_PlayerProjectiles[(int)inColor].popfront().node;
+            spawnedProjectile = m_PlayerProjectiles[(int)inColor].popfront().node;
 
             //setup local variable and call activate call it with netrpc
-            tempProjectile = changeArgument.GetComponent<Projectile>();
+            tempProjectile = spawnedProjectile.GetComponent<Projectile>();
 
             // This is the same path as the plain overload, with growth rate and duration appended
             // for RPCZolNetworkActivate.
@@ -495,7 +495,7 @@ public class ProjectileFactory
         {
             //create work item based on player
             //NOTE we don't have to deal with a root object in cocos, und
-            changeArgument = Factory.instance.CreateGameObject(PrefabManager.instance.ZolwaniProj);
+            spawnedProjectile = Factory.instance.CreateGameObject(PrefabManager.instance.ZolwaniProj);
 
             //NetRPC calls are made for spawning / creating new projectiles for all active clients (everyone), due to them begin a special occurance
             if (inNetworkInstantiate)
@@ -504,8 +504,8 @@ public class ProjectileFactory
             }
 
             //create node for factory item (not binary node, needs to hold lots of games objects)
-            tempProjectile = changeArgument.GetComponent<Projectile>();
-            Node tempNode = new Node(changeArgument);
+            tempProjectile = spawnedProjectile.GetComponent<Projectile>();
+            Node tempNode = new Node(spawnedProjectile);
 
             //assign node to projectile object
             tempProjectile.SetNode(tempNode);
@@ -526,10 +526,10 @@ public class ProjectileFactory
             tempProjectile.Activate(inHeight, inAngle, relativeHVel, inHSpeed, inVSpeed, inColor, inGrowthRate, inDuration);
 
             //set active dependng on input
-            changeArgument.SetActive(inActive);
+            spawnedProjectile.SetActive(inActive);
         }
 
-        return changeArgument;
+        return spawnedProjectile;
     }
     
     /// <summary>
@@ -538,7 +538,7 @@ public class ProjectileFactory
     /// </summary>
     public GameObject SpawnPlayerProjectile(bool isBurst, float inExplosiveScale, float inDuration, bool inActive = true, float inHeight = 0, float inAngle = 0, float relativeHVel = 0, float inHSpeed = 0, float inVSpeed = 0, ColorID inColor = ColorID.BLUE, bool inForceNew = false, bool inNetworkInstantiate = true) //MOST are default arguments
     {
-        GameObject changeArgument = null;
+        GameObject spawnedProjectile = null;
         Projectile tempProjectile = null;
 
 
@@ -546,10 +546,10 @@ public class ProjectileFactory
         if (inForceNew == false && m_PlayerProjectiles[(int)inColor].getSize() > 0)
         {
             //take first element by declaring local projectile and setting it equal to that element, poppong if off the list
-            changeArgument = m_PlayerProjectiles[(int)inColor].popfront().node;
+            spawnedProjectile = m_PlayerProjectiles[(int)inColor].popfront().node;
 
             //setup local variable and call activate call it with netrpc
-            tempProjectile = changeArgument.GetComponent<Projectile>();
+            tempProjectile = spawnedProjectile.GetComponent<Projectile>();
 
             
             ProjectileNetworkController.m_instance.GetPhotonView().RPC("RPCXernokNetworkActivate", PhotonTargets.All, tempProjectile.GetObjectId(), inHeight, inAngle, relativeHVel, inHSpeed, inVSpeed, (int)inColor, isBurst, inExplosiveScale, inDuration);
@@ -560,7 +560,7 @@ public class ProjectileFactory
         {
             //create work item based on player
             //NOTE we don't have to deal with a root object in cocos, und
-            changeArgument = Factory.instance.CreateGameObject(PrefabManager.instance.XernokProj);
+            spawnedProjectile = Factory.instance.CreateGameObject(PrefabManager.instance.XernokProj);
 
             //NetRPC calls are made for spawning / creating new projectiles for all active clients (everyone), due to them begin a special occurance
             if (inNetworkInstantiate)
@@ -569,8 +569,8 @@ public class ProjectileFactory
             }
 
             //create node for factory item (not binary node, needs to hold lots of games objects)
-            tempProjectile = changeArgument.GetComponent<Projectile>();
-            Node tempNode = new Node(changeArgument);
+            tempProjectile = spawnedProjectile.GetComponent<Projectile>();
+            Node tempNode = new Node(spawnedProjectile);
 
             //assign node to projectile object
             tempProjectile.SetNode(tempNode);
@@ -591,10 +591,10 @@ public class ProjectileFactory
             tempProjectile.Activate(inHeight, inAngle, relativeHVel, inHSpeed, inVSpeed, inColor, isBurst, inExplosiveScale, inDuration);
 
             //set active dependng on input
-            changeArgument.SetActive(inActive);
+            spawnedProjectile.SetActive(inActive);
         }
 
-        return changeArgument;
+        return spawnedProjectile;
     }
 
     /// <summary>
@@ -616,7 +616,7 @@ public class ProjectileFactory
 
     public GameObject SpawnEnemyProjectile(EnemyID inEnemyEnum, bool inActive = true, float inHeight = 0, float inAngle = 0, float inHSpeed = 0, float inVSpeed = 0, ColorID inColor = ColorID.BLUE, bool inForceNew = false, bool inNetworkInstantiate = true) //MOST are default arguments
     {
-        GameObject changeArgument = null;
+        GameObject spawnedProjectile = null;
         Enemy_Projectile tempProjectile = null;
 
         //checks if we are getting a fresh proj, or one built already
@@ -630,13 +630,13 @@ public class ProjectileFactory
                 if (GameplayController.instance.GetNetworkMode() == Network.Offline && m_EnemyProjectiles_P1[(int)inEnemyEnum].getSize() > 0)
                 {
                     //take first element by declaring local projectile and setting it equal to that element, poppong if off the list
-                    changeArgument = m_EnemyProjectiles_P1[(int)inEnemyEnum].popfront().node;
+                    spawnedProjectile = m_EnemyProjectiles_P1[(int)inEnemyEnum].popfront().node;
 
                     //setup local variable and call activate call it with netrpc
-                    tempProjectile = changeArgument.GetComponent<Enemy_Projectile>();
+                    tempProjectile = spawnedProjectile.GetComponent<Enemy_Projectile>();
 
                     //set active
-                    changeArgument.SetActive(true);
+                    spawnedProjectile.SetActive(true);
 
                     //call local function
                     tempProjectile.Activate(inHeight, inAngle, inHSpeed, inVSpeed, inColor);
@@ -646,16 +646,16 @@ public class ProjectileFactory
                 else if (GameplayController.instance.IsPlayer1() && m_EnemyProjectiles_P1[(int)inEnemyEnum].getSize() > 0)
                 {
                     //take first element by declaring local projectile and setting it equal to that element, poppong if off the list
-                    changeArgument = m_EnemyProjectiles_P1[(int)inEnemyEnum].popfront().node;
+                    spawnedProjectile = m_EnemyProjectiles_P1[(int)inEnemyEnum].popfront().node;
 
                     //setup local variable and call activate call it with netrpc
-                    tempProjectile = changeArgument.GetComponent<Enemy_Projectile>();
+                    tempProjectile = spawnedProjectile.GetComponent<Enemy_Projectile>();
                     // The 1 tells the other clients which side's enemy pool this shot comes from.
                     // The target is Others, so this client activates its own copy directly below.
                     ProjectileNetworkController.m_instance.GetPhotonView().RPC("Enemy_RPCNetworkActivate", PhotonTargets.Others, (int)inEnemyEnum, 1, inHeight, inAngle, inHSpeed, inVSpeed, (int)inColor);
 
                     //set active
-                    changeArgument.SetActive(true);
+                    spawnedProjectile.SetActive(true);
 
                     //call local function
                     tempProjectile.Activate(inHeight, inAngle, inHSpeed, inVSpeed, inColor);
@@ -665,15 +665,15 @@ public class ProjectileFactory
                 else if (GameplayController.instance.IsPlayer2() && m_EnemyProjectiles_P2[(int)inEnemyEnum].getSize() > 0)
                 {
                     //take first element by declaring local projectile and setting it equal to that element, poppong if off the list
-                    changeArgument = m_EnemyProjectiles_P2[(int)inEnemyEnum].popfront().node;
+                    spawnedProjectile = m_EnemyProjectiles_P2[(int)inEnemyEnum].popfront().node;
 
                     //setup local variable and call activate call it with netrpc
-                    tempProjectile = changeArgument.GetComponent<Enemy_Projectile>();
+                    tempProjectile = spawnedProjectile.GetComponent<Enemy_Projectile>();
                     // The same as the player one branch, with side 2 and the P2 pool.
                     ProjectileNetworkController.m_instance.GetPhotonView().RPC("Enemy_RPCNetworkActivate", PhotonTargets.Others, (int)inEnemyEnum, 2, inHeight, inAngle, inHSpeed, inVSpeed, (int)inColor);
 
                     //set active
-                    changeArgument.SetActive(true);
+                    spawnedProjectile.SetActive(true);
 
                     //call local function
                     tempProjectile.Activate(inHeight, inAngle, inHSpeed, inVSpeed, inColor);
@@ -681,9 +681,9 @@ public class ProjectileFactory
 
                 // When only the other side's pool holds shots, for example online as player one
                 // with an empty P1 pool, no branch runs and a new shot is built below.
-                if (changeArgument != null)
+                if (spawnedProjectile != null)
                 {
-                    return changeArgument;
+                    return spawnedProjectile;
                 }
             }
         }
@@ -719,12 +719,12 @@ public class ProjectileFactory
 
             default:
                 Debug.Log("Trying to spawn an enemy projectile with an invalid enemy enum: " + (int)inEnemyEnum);
-                return changeArgument;
+                return spawnedProjectile;
         }
 
         //create work item based on player
         //NOTE we don't have to deal with a root object in cocos, und
-        changeArgument = Factory.instance.CreateGameObject(tempComponent);
+        spawnedProjectile = Factory.instance.CreateGameObject(tempComponent);
 
         //NetRPC calls are made for spawning / creating new projectiles for all active clients (everyone), due to them begin a special occurance
         if (inNetworkInstantiate)
@@ -735,8 +735,8 @@ public class ProjectileFactory
         }
 
         //create node for factory item (not binary node, needs to hold lots of games objects)
-        tempProjectile = changeArgument.GetComponent<Enemy_Projectile>();
-        Node tempNode = new Node(changeArgument);
+        tempProjectile = spawnedProjectile.GetComponent<Enemy_Projectile>();
+        Node tempNode = new Node(spawnedProjectile);
 
         //assign node to projectile object
         tempProjectile.SetNode(tempNode);
@@ -767,9 +767,9 @@ public class ProjectileFactory
         tempProjectile.Activate(inHeight, inAngle, inHSpeed, inVSpeed, inColor);
 
         //set active dependng on input
-        changeArgument.SetActive(inActive);
+        spawnedProjectile.SetActive(inActive);
 
-        return changeArgument;
+        return spawnedProjectile;
     }
 
     /**********************/
@@ -778,7 +778,7 @@ public class ProjectileFactory
 
     public GameObject SpawnPlayerBurst(PlayerID inPlayerEnum, bool inActive = true, float inHeight = 0, float inAngle = 0, ColorID inColor = ColorID.BLUE, bool inNetworkInstantiate = true) //MOST are default arguments
     {
-        GameObject changeArgument = null;
+        GameObject spawnedProjectile = null;
         GameObject tempComponent = null;
 
         //determine what projectile it is relating to
@@ -806,12 +806,12 @@ public class ProjectileFactory
 
             default:
                 Debug.Log("Trying to spawn a player projectile with an invalid player enum: " + inPlayerEnum);
-                return changeArgument;
+                return spawnedProjectile;
         }
 
         //create work item based on player
         //NOTE we don't have to deal with a root object in cocos, und
-        changeArgument = Factory.instance.CreateGameObject(tempComponent);
+        spawnedProjectile = Factory.instance.CreateGameObject(tempComponent);
 
         //NetRPC calls are made for spawning / creating new projectiles for all active clients (everyone), due to them begin a special occurance
         if (inNetworkInstantiate)
@@ -823,9 +823,9 @@ public class ProjectileFactory
         }
 
         //call activate
-        changeArgument.GetComponent<Projectile>().Activate(inHeight, inAngle, 0, 0, inColor);
+        spawnedProjectile.GetComponent<Projectile>().Activate(inHeight, inAngle, 0, 0, inColor);
 
-        return changeArgument;
+        return spawnedProjectile;
     }
 
     /// <summary>
@@ -834,7 +834,7 @@ public class ProjectileFactory
     /// </summary>
     public GameObject SpawnPlayerBurst(PlayerID inPlayerEnum, bool inActive = true, float inHeight = 0, float inAngle = 0, float inHSpeed = 0, float inVSpeed = 0, ColorID inColor = ColorID.BLUE, bool inNetworkInstantiate = true) //MOST are default arguments
     {
-        GameObject changeArgument = null;
+        GameObject spawnedProjectile = null;
         GameObject tempComponent = null;
 
         //determine what projectile it is relating to
@@ -862,12 +862,12 @@ public class ProjectileFactory
 
             default:
                 Debug.Log("Trying to spawn a player projectile with an invalid player enum: " + inPlayerEnum);
-                return changeArgument;
+                return spawnedProjectile;
         }
 
         //create work item based on player
         //NOTE we don't have to deal with a root object in cocos, und
-        changeArgument = Factory.instance.CreateGameObject(tempComponent);
+        spawnedProjectile = Factory.instance.CreateGameObject(tempComponent);
 
         //NetRPC calls are made for spawning / creating new projectiles for all active clients (everyone), due to them begin a special occurance
         if (inNetworkInstantiate)
@@ -876,9 +876,9 @@ public class ProjectileFactory
         }
 
         //call activate
-        changeArgument.GetComponent<Projectile>().Activate(inHeight, inAngle, inHSpeed, inVSpeed, inColor);
+        spawnedProjectile.GetComponent<Projectile>().Activate(inHeight, inAngle, inHSpeed, inVSpeed, inColor);
 
-        return changeArgument;
+        return spawnedProjectile;
     }
 
     //functions for recycling projectiles
