@@ -68,10 +68,10 @@ public class EnemyFactory
 
     private _Enemy CreateEnemy(EnemyID inEnemyEnum, int inId)
     {
-        GameObject changeArgument = Factory.instance.CreateEnemy(inEnemyEnum, true);
-        _Enemy tempEnemy = changeArgument.GetComponent<_Enemy>();
+        GameObject enemyObject = Factory.instance.CreateEnemy(inEnemyEnum, true);
+        _Enemy tempEnemy = enemyObject.GetComponent<_Enemy>();
 
-        Node tempNode = new Node(changeArgument);
+        Node tempNode = new Node(enemyObject);
         tempNode.id = inId;
         tempEnemy.SetNode(tempNode);
         tempEnemy.SetObjectId(inId);
