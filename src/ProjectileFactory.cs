@@ -385,34 +385,34 @@ public class ProjectileFactory
         else
         {
             //declare type of projectile we are going to create
-            GameObject tempComponent = null;
+            GameObject prefab = null;
 
             //match to player of firing projectile
             switch(inPlayerEnum)
             {
                 case PlayerID.KSETH:
-                    tempComponent = PrefabManager.instance.KSethProj;
+                    prefab = PrefabManager.instance.KSethProj;
                     break;
 
                 case PlayerID.NDOUL:
-                    tempComponent = PrefabManager.instance.NDoulProj;
+                    prefab = PrefabManager.instance.NDoulProj;
                     break;
 
                 case PlayerID.UNCHAINED:
-                    tempComponent = PrefabManager.instance.UnchainedProj;
+                    prefab = PrefabManager.instance.UnchainedProj;
                     break;
 
                 case PlayerID.XERNOK:
-                    tempComponent = PrefabManager.instance.XernokProj;
+                    prefab = PrefabManager.instance.XernokProj;
                     break;
                     
                 case PlayerID.ZOLWANI:
-                    tempComponent = PrefabManager.instance.ZolwaniProj;
+                    prefab = PrefabManager.instance.ZolwaniProj;
                     break;
 
                 // The missile has no reserve count, so it is only ever built on demand here.
                 case PlayerID.XERNOK_MISSLE:
-                    tempComponent = PrefabManager.instance.XernokBurstMissle;
+                    prefab = PrefabManager.instance.XernokBurstMissle;
                     break;
 
                 default:
@@ -423,7 +423,7 @@ public class ProjectileFactory
 
             //create work item based on player
             //NOTE we don't have to deal with a root object in cocos, und
-            spawnedProjectile = Factory.instance.CreateGameObject(tempComponent);
+            spawnedProjectile = Factory.instance.CreateGameObject(prefab);
 
             //NetRPC calls are made for spawning / creating new projectiles for all active clients (everyone), due to them begin a special occurance
             if (inNetworkInstantiate)
@@ -690,7 +690,7 @@ public class ProjectileFactory
 
 
         //declare type of projectile we are going to create
-        GameObject tempComponent = null;
+        GameObject prefab = null;
 
         //match to player of firing projectile
         switch (inEnemyEnum)
@@ -698,23 +698,23 @@ public class ProjectileFactory
             // Only these five enemy types have a prefab. Any other value logs and returns null
             // below.
             case EnemyID.SANDGOLER:
-                tempComponent = PrefabManager.instance.golerFist;
+                prefab = PrefabManager.instance.golerFist;
                 break;
 
             case EnemyID.CLOUDGOLER:
-                tempComponent = PrefabManager.instance.cloudGolerFist;
+                prefab = PrefabManager.instance.cloudGolerFist;
                 break;
 
             case EnemyID.GOBBLER:
-                tempComponent = PrefabManager.instance.gobblerShot;
+                prefab = PrefabManager.instance.gobblerShot;
                 break;
 
             case EnemyID.HEAD:
-                tempComponent = PrefabManager.instance.headFireBall;
+                prefab = PrefabManager.instance.headFireBall;
                 break;
 
             case EnemyID.SWORDDJINN:
-                tempComponent = PrefabManager.instance.swordDjinnAtk;
+                prefab = PrefabManager.instance.swordDjinnAtk;
                 break;
 
             default:
@@ -724,7 +724,7 @@ public class ProjectileFactory
 
         //create work item based on player
         //NOTE we don't have to deal with a root object in cocos, und
-        spawnedProjectile = Factory.instance.CreateGameObject(tempComponent);
+        spawnedProjectile = Factory.instance.CreateGameObject(prefab);
 
         //NetRPC calls are made for spawning / creating new projectiles for all active clients (everyone), due to them begin a special occurance
         if (inNetworkInstantiate)
@@ -779,29 +779,29 @@ public class ProjectileFactory
     public GameObject SpawnPlayerBurst(PlayerID inPlayerEnum, bool inActive = true, float inHeight = 0, float inAngle = 0, ColorID inColor = ColorID.BLUE, bool inNetworkInstantiate = true) //MOST are default arguments
     {
         GameObject spawnedProjectile = null;
-        GameObject tempComponent = null;
+        GameObject prefab = null;
 
         //determine what projectile it is relating to
         switch (inPlayerEnum)
         {
             //kid
             case PlayerID.KSETH:
-                tempComponent = PrefabManager.instance.KSethBurst;
+                prefab = PrefabManager.instance.KSethBurst;
                 break;
 
             //jackal
             case PlayerID.NDOUL:
-                tempComponent = PrefabManager.instance.NDoulBurst;
+                prefab = PrefabManager.instance.NDoulBurst;
                 break;
 
             //unchained
             case PlayerID.UNCHAINED:
-                tempComponent = PrefabManager.instance.UnchainedBurst;
+                prefab = PrefabManager.instance.UnchainedBurst;
                 break;
 
             //xernok
             case PlayerID.XERNOK:
-                tempComponent = PrefabManager.instance.XernokBurst;
+                prefab = PrefabManager.instance.XernokBurst;
                 break;
 
             default:
@@ -811,7 +811,7 @@ public class ProjectileFactory
 
         //create work item based on player
         //NOTE we don't have to deal with a root object in cocos, und
-        spawnedProjectile = Factory.instance.CreateGameObject(tempComponent);
+        spawnedProjectile = Factory.instance.CreateGameObject(prefab);
 
         //NetRPC calls are made for spawning / creating new projectiles for all active clients (everyone), due to them begin a special occurance
         if (inNetworkInstantiate)
@@ -835,29 +835,29 @@ public class ProjectileFactory
     public GameObject SpawnPlayerBurst(PlayerID inPlayerEnum, bool inActive = true, float inHeight = 0, float inAngle = 0, float inHSpeed = 0, float inVSpeed = 0, ColorID inColor = ColorID.BLUE, bool inNetworkInstantiate = true) //MOST are default arguments
     {
         GameObject spawnedProjectile = null;
-        GameObject tempComponent = null;
+        GameObject prefab = null;
 
         //determine what projectile it is relating to
         switch (inPlayerEnum)
         {
             //kid
             case PlayerID.KSETH:
-                tempComponent = PrefabManager.instance.KSethBurst;
+                prefab = PrefabManager.instance.KSethBurst;
                 break;
 
             //jackal
             case PlayerID.NDOUL:
-                tempComponent = PrefabManager.instance.NDoulBurst;
+                prefab = PrefabManager.instance.NDoulBurst;
                 break;
 
             //unchained
             case PlayerID.UNCHAINED:
-                tempComponent = PrefabManager.instance.UnchainedBurst;
+                prefab = PrefabManager.instance.UnchainedBurst;
                 break;
 
             //xernok
             case PlayerID.XERNOK:
-                tempComponent = PrefabManager.instance.XernokBurst;
+                prefab = PrefabManager.instance.XernokBurst;
                 break;
 
             default:
@@ -867,7 +867,7 @@ public class ProjectileFactory
 
         //create work item based on player
         //NOTE we don't have to deal with a root object in cocos, und
-        spawnedProjectile = Factory.instance.CreateGameObject(tempComponent);
+        spawnedProjectile = Factory.instance.CreateGameObject(prefab);
 
         //NetRPC calls are made for spawning / creating new projectiles for all active clients (everyone), due to them begin a special occurance
         if (inNetworkInstantiate)
