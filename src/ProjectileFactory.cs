@@ -7,7 +7,7 @@ public class ProjectileFactory
     private static ProjectileFactory m_instance;
 
     //temporary holder used while cleaning up bursts
-    private Projectile tmp;
+    private Projectile m_burstToDelete;
 
     //player projectiles
     //these list are made regardless of if network is active or not, so that in the case of becoming the host, projectiles are there and ready to be used
@@ -52,15 +52,15 @@ public class ProjectileFactory
             while (m_PlayerBursts[i].getSize() != 0)
             {
                 //remove first burst in the list and store in temp variable
-                tmp = m_PlayerBursts[i].popfront().node.GetComponent<Projectile>(); //get raw projectile component
+                m_burstToDelete = m_PlayerBursts[i].popfront().node.GetComponent<Projectile>(); //get raw projectile component
 
                 //delete the raw node
-                tmp.Delete();
+                m_burstToDelete.Delete();
             }
         }
 
         //set to null, in case it was last used on a burst that needed deleting
-        tmp = null;
+        m_burstToDelete = null;
     }
 
     /// <summary>
