@@ -144,7 +144,7 @@ public class ProjectileFactory
             }
 
             //player two
-            if((int)i == (int)GameplayController.instance.GetP2().m_ID)
+            if(i == GameplayController.instance.GetP2().m_ID)
             {
                 // Player two's shots are each pushed into pool 1. With UNCHAINED as player two
                 // that is 20 hidden shots waiting there.
@@ -445,7 +445,7 @@ public class ProjectileFactory
             tempProjectile.SetNode(tempNode);
 
             //assign unique id (for identifying proj for netrpc) based on what "side" of the network we are on, and add it to correct list of projectiles
-            if ((int)inColor == (int)(ColorID.RED))
+            if (inColor == ColorID.RED)
             {
                 tempProjectile.SetObjectId(ProjectileNetworkController.m_instance.P1_GetNextIdForAssignment());
                 ProjectileNetworkController.m_instance.AddProjectile_P1(tempProjectile);
@@ -511,7 +511,7 @@ public class ProjectileFactory
             tempProjectile.SetNode(tempNode);
 
             //assign unique id (for identifying proj for netrpc) based on what "side" of the network we are on, and add it to correct list of projectiles
-            if ((int)inColor == (int)(ColorID.RED))
+            if (inColor == ColorID.RED)
             {
                 tempProjectile.SetObjectId(ProjectileNetworkController.m_instance.P1_GetNextIdForAssignment());
                 ProjectileNetworkController.m_instance.AddProjectile_P1(tempProjectile);
@@ -576,7 +576,7 @@ public class ProjectileFactory
             tempProjectile.SetNode(tempNode);
 
             //assign unique id (for identifying proj for netrpc) based on what "side" of the network we are on, and add it to correct list of projectiles
-            if ((int)inColor == (int)(ColorID.RED))
+            if (inColor == ColorID.RED)
             {
                 tempProjectile.SetObjectId(ProjectileNetworkController.m_instance.P1_GetNextIdForAssignment());
                 ProjectileNetworkController.m_instance.AddProjectile_P1(tempProjectile);
@@ -742,7 +742,7 @@ public class ProjectileFactory
         tempProjectile.SetNode(tempNode);
 
         //assign unique id (for identifying proj for netrpc) based on what "side" of the network we are on, and add it to correct list of projectiles
-        if ((int)inColor == (int)(ColorID.RED))
+        if (inColor == ColorID.RED)
         {
             // RED shots take ids from the Enemy1 sequence and net side 1, BLUE shots from Enemy2
             // and side 2. Each colour is also registered with the matching list in the network
@@ -885,7 +885,7 @@ public class ProjectileFactory
     public void RecyclePlayerProjectile(ColorID inColor, Node inNode)
     {
         //player 1 recycles only its proj color
-        if (GameplayController.instance.IsPlayer1() && (int)inColor == (int)(ColorID.RED))
+        if (GameplayController.instance.IsPlayer1() && inColor == ColorID.RED)
         {
             // Only the local player's colour returns to a pool: player one keeps RED in 0 and
             // player two keeps BLUE in 1. A shot of the other colour is simply not stored.
@@ -923,7 +923,7 @@ public class ProjectileFactory
             // colour is not stored.
             m_EnemyProjectiles_P1[(int)inEnemyEnum].pushfront(inNode);
         }
-        else if ((int)inColor == (int)(ColorID.RED))
+        else if (inColor == ColorID.RED)
         {
             m_EnemyProjectiles_P2[(int)inEnemyEnum].pushfront(inNode);
         }
