@@ -19,8 +19,8 @@ public class ProjectileFactory
     private List[] m_PlayerBursts = new List[6];
 
     //enemy projs
-    private List[] m_EnemyProjectiles_P1 = new List[9];
-    private List[] m_EnemyProjectiles_P2 = new List[9];
+    private List[] m_EnemyProjectiles_P1 = new List[(int)EnemyID.TOTALENEMIES];
+    private List[] m_EnemyProjectiles_P2 = new List[(int)EnemyID.TOTALENEMIES];
 
     private ProjectileFactory()
     {
@@ -86,9 +86,9 @@ public class ProjectileFactory
         }
 
         //enemy proj setup
-        m_EnemyProjectiles_P1 = new List[9];
-        m_EnemyProjectiles_P2 = new List[9];
-        for(int i = 0; i < 9; ++i)
+        m_EnemyProjectiles_P1 = new List[(int)EnemyID.TOTALENEMIES];
+        m_EnemyProjectiles_P2 = new List[(int)EnemyID.TOTALENEMIES];
+        for(int i = 0; i < (int)EnemyID.TOTALENEMIES; ++i)
         {
             m_EnemyProjectiles_P1[i] = new List();
             m_EnemyProjectiles_P2[i] = new List();
