@@ -77,17 +77,17 @@ public class Warehouse : MonoBehaviour {
 			for (int i = 0; i < GetPlayerProjectileReserveListNumber(playerEnum); i++)
 			{
 				// Create a projectile
-				GameObject player = Factory.instance.CreatePlayerProjectile(playerEnum,false);
+				GameObject projectile = Factory.instance.CreatePlayerProjectile(playerEnum,false);
 				
 				// A null object is only logged, then still wrapped and pushed, so the list count
 				// always equals the reserve number.
-				if (player == null)
+				if (projectile == null)
 				{
 					Debug.Log("Factory gave us a null object! " + playerEnum);
 				}
 				
 				// Create a node
-				Node node = new Node(player);
+				Node node = new Node(projectile);
 				
 				// Push into the list.
 				PlayerProjectiles[(int)playerEnum,0].pushfront(node);
@@ -105,15 +105,15 @@ public class Warehouse : MonoBehaviour {
 			for (int i = 0; i < GetEnemyProjectileReserveListNumber(monsterEnum); i++)
 			{
 				// Create a projectile
-				GameObject monster = Factory.instance.CreateEnemyProjectile(monsterEnum,false);
+				GameObject projectile = Factory.instance.CreateEnemyProjectile(monsterEnum,false);
 				
-				if (monster == null)
+				if (projectile == null)
 				{
 					Debug.Log("Factory gave us a null object! " + monsterEnum);
 				}
 				
 				// Create a node
-				Node node = new Node(monster);
+				Node node = new Node(projectile);
 				
 				// Push into the list.
 				EnemyProjectiles[(int)monsterEnum,0].pushfront(node);
