@@ -78,14 +78,14 @@ public class CoinFactory
     /// </summary>
     public void SpawnXCoins(ColorID inColor, int inCount, float inHeight, float inAngle)
     {
-        Vector2 rad;
-        float r = Random.Range(0f, 360f);
+        Vector2 direction;
+        float spreadAngle = Random.Range(0f, 360f);
 
         for (int i = 0; i < inCount; i++)
         {
-            rad = Math.projAtAngle(r);
-            SpawnCoin(inColor, inHeight, inAngle, rad.x * 5, rad.y * 5, true, false, true);
-            r += 360f / inCount;
+            direction = Math.projAtAngle(spreadAngle);
+            SpawnCoin(inColor, inHeight, inAngle, direction.x * 5, direction.y * 5, true, false, true);
+            spreadAngle += 360f / inCount;
         }
     }
 
