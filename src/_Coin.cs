@@ -58,8 +58,7 @@ public class _Coin : MonoBehaviour {
 	}
 
 	public void RPCSyncPosition(float inX, float inY, float inZ) {
-		Vector3 vecTemp = new Vector3(inX, inY, inZ);
-		this.transform.position = vecTemp;
+		this.transform.position = new Vector3(inX, inY, inZ);
 	}
     public void RPCSyncRandVelocity(float inX, float inY) {
 		spawnSpeedX = inX;
