@@ -189,8 +189,7 @@ public class ParticleFactory
         return spawnedParticle;
    }
    public GameObject SpawnEnemyDeathParticleEffect (bool inActive = true, float inHeight = 0, float inAngle = 0, ColorID inColor = ColorID.BLUE, float inLifetime = 1f, bool inForceNew = false, bool inNetworkInstantiate = true) {
-        GameObject spawnedParticle = null;
-        return spawnedParticle;
+        return null;
    }
    public GameObject SpawnEnemyDeathParticleEffect (bool inActive = true, float inX = 0, float inY = 0, float inZ = 0, ColorID inColor = ColorID.BLUE, float inLifetime = 1f, bool inForceNew = false, bool inNetworkInstantiate = true) {
         GameObject spawnedParticle = null;
